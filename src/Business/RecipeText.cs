@@ -1,0 +1,31 @@
+using System.Reflection.Emit; 
+using System.Linq.Expressions; 
+
+namespace QUARENEX.Business
+{
+	/// <summary>
+	/// Localized recipe name, tied to its recipe by RecipeId.
+	/// </summary>
+	public class RecipeText
+	{
+		public RecipeText()
+		{
+		}
+
+		public int RecipeTextId { get; set;}
+		public int RecipeId { get; set;}
+		public string RecipeTextType { get; set;}
+		public string TextEN { get; set;}
+		public string TextZHTW { get; set;}
+		public string TextZHCN { get; set;}
+		public string TextJP { get; set;}
+		public string TextKR { get; set;}
+		public string TextFR { get; set;}
+		public string TextTH { get; set;}
+	}
+
+	public class RecipeTextType
+	{
+		public const string Name = "Name";
+	}
+}

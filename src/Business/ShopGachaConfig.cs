@@ -1,0 +1,27 @@
+using System.Reflection.Emit; 
+using System.Linq.Expressions; 
+
+namespace QUARENEX.Business
+{
+	/// <summary>
+	/// Rolls two ingredient kinds, each with its own rarity and quantity.
+	/// </summary>
+	public class ShopGachaConfig
+	{
+		public ShopGachaConfig()
+		{
+		}
+
+		public int ShopGachaConfigId { get; set;}
+		public int ShopGachaId { get; set;}
+		public int StartDinerLevel { get; set;}
+		public int EndDinerLevel { get; set;}
+		public string IngredientType1 { get; set;}
+		public int IngredientRarity1 { get; set;}
+		public int IngredientQuantity1 { get; set;}
+		public string IngredientType2 { get; set;}
+		public int IngredientRarity2 { get; set;}
+		public int IngredientQuantity2 { get; set;}
+		public float Weight { get; set;}
+	}
+}

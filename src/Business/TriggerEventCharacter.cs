@@ -1,0 +1,22 @@
+using System.Reflection.Emit; 
+using System.Linq.Expressions; 
+
+namespace QUARENEX.Business
+{
+	public class TriggerEventCharacter
+	{
+		public TriggerEventCharacter()
+		{
+		}
+
+		public int TriggerEventCharacterId { get; set;}
+		public int TriggerEventId { get; set;}
+		public string SceneType { get; set;}
+		public string CharacterType { get; set;}
+		public int NpcId { get; set;}
+		public string AnimationName { get; set;}
+		public string Spot { get; set;}
+		public string Facing { get; set;}
+		public bool MoveIn { get; set;}		
+	}
+}
