@@ -5,8 +5,8 @@ using System.Linq.Expressions;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using Pixio;
-using Pixio.AdsService;
+using Melsatra;
+using Melsatra.AdsService;
 using QUARENEX.Business;
 using QUARENEX.Services;
 

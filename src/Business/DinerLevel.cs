@@ -1,0 +1,13 @@
+namespace QUARENEX.Business
+{
+	public class DinerLevel
+	{
+		public DinerLevel()
+		{
+		}
+
+		public int Level { get; set;}
+		public int NormalGachaEnergy { get; set;}
+		public int RewardGroup { get; set;}
+	}
+}

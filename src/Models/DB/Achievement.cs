@@ -1,0 +1,14 @@
+using SQLite;
+
+namespace QUARENEX.Models.DB
+{
+    public class Achievement
+    {
+        [PrimaryKey]
+        public int AchievementId { get; set; }
+        public string AchievementType { get; set; }
+        public int Level { get; set; }
+        public int RequireAmount { get; set; }
+        public int RewardGroup { get; set; }
+    }
+}

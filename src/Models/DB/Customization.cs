@@ -1,0 +1,18 @@
+using SQLite;
+
+namespace QUARENEX.Models.DB
+{
+    public class Customization
+    {
+        [PrimaryKey]
+        public int CustomizationId { get; set; }
+        public string CustomizationType { get; set; }
+        public string Icon { get; set; }
+        public string BonusType { get; set; }
+        public float BonusAmount { get; set; }
+        public string UnlockType { get; set; }
+        public int UnlockCurrencyAmount { get; set; }
+        public int UnlockReferenceId { get; set; }
+        public int UnlockDinerLevel { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using SQLite;
+
+namespace QUARENEX.Models.DB
+{
+    public class EventChallengeRecipe
+    {
+        [PrimaryKey]
+        public int EventChallengeRecipeId { get; set; }
+        public int EventQuestId { get; set; }
+        public int Slot { get; set; }
+        public string ChefChallengeType { get; set; }
+        public string ToolType { get; set; }
+        public int Rating { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using SQLite;
+
+namespace QUARENEX.Models.DB
+{
+    public class FBInviteReward
+    {
+        [PrimaryKey]
+        public int FBInviteRewardId { get; set; }
+        public int RequireCount { get; set; }
+        public int RewardGroup { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using SQLite;
+
+namespace QUARENEX.Models.DB
+{
+    public class FoodQuizConfig
+    {
+        [PrimaryKey]
+        public int FoodQuizConfigId { get; set; }
+        public int DinerLevel { get; set; }
+        public int RewardGroup { get; set; }
+    }
+}

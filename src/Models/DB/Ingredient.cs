@@ -1,0 +1,16 @@
+using SQLite;
+
+namespace QUARENEX.Models.DB
+{
+    public class Ingredient
+    {
+        [PrimaryKey]
+        public int IngredientId { get; set; }
+        public string IngredientType { get; set; }
+        public int Rarity { get; set; }
+        public string Icon { get; set; }
+        public int SortOrder { get; set; }
+        public int UnlockDinerLevel { get; set; }
+        public int EventId { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using SQLite;
+
+namespace QUARENEX.Models.DB
+{
+    public class RecipeText
+    {
+        [PrimaryKey]
+        public int RecipeTextId { get; set; }
+        public int RecipeId { get; set; }
+        public string RecipeTextType { get; set; }
+        public string TextEN { get; set; }
+        public string TextZHTW { get; set; }
+        public string TextZHCN { get; set; }
+        public string TextJP { get; set; }
+        public string TextKR { get; set; }
+        public string TextFR { get; set; }
+        public string TextTH { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using SQLite;
+
+namespace QUARENEX.Models.DB
+{
+    public class ShopBuyConfig
+    {
+        [PrimaryKey]
+        public int ShopBuyConfigId { get; set; }
+        public int Slot { get; set; }
+        public int StartDinerLevel { get; set; }
+        public int EndDinerLevel { get; set; }
+        public int IngredientId { get; set; }
+        public int Quantity { get; set; }
+        public string UnlockType { get; set; }
+        public int UnlockRequireAmount { get; set; }
+        public float Weight { get; set; }
+        public int EventId { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using SQLite;
+
+namespace QUARENEX.Models.DB
+{
+    public class ShopGachaConfig
+    {
+        [PrimaryKey]
+        public int ShopGachaConfigId { get; set; }
+        public int ShopGachaId { get; set; }
+        public int StartDinerLevel { get; set; }
+        public int EndDinerLevel { get; set; }
+        public string IngredientType1 { get; set; }
+        public int IngredientRarity1 { get; set; }
+        public int IngredientQuantity1 { get; set; }
+        public string IngredientType2 { get; set; }
+        public int IngredientRarity2 { get; set; }
+        public int IngredientQuantity2 { get; set; }
+        public float Weight { get; set; }
+    }
+}

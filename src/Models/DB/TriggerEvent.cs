@@ -1,0 +1,17 @@
+using SQLite;
+
+namespace QUARENEX.Models.DB
+{
+    public class TriggerEvent
+    {
+        [PrimaryKey]
+        public int TriggerEventId { get; set; }
+        public int StartDinerLevel { get; set; }
+        public int EndDinerLevel { get; set; }
+        public string TriggerEventType { get; set; }
+        public int NpcId { get; set; }
+        public string InputType { get; set; }
+        public int InputAmount { get; set; }
+        public int RewardTriggerCount { get; set; }
+    }
+}

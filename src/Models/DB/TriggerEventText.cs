@@ -1,0 +1,19 @@
+using SQLite;
+
+namespace QUARENEX.Models.DB
+{
+    public class TriggerEventText
+    {
+        [PrimaryKey]
+        public int TriggerEventTextId { get; set; }
+        public int TriggerEventId { get; set; }
+        public string TriggerEventTextType { get; set; }
+        public string TextEN { get; set; }
+        public string TextZHTW { get; set; }
+        public string TextZHCN { get; set; }
+        public string TextJP { get; set; }
+        public string TextKR { get; set; }
+        public string TextFR { get; set; }
+        public string TextTH { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using SQLite;
+
+namespace QUARENEX.Models.DB
+{
+    public class TutorialText
+    {
+        [PrimaryKey]
+        public int TutorialTextId { get; set; }
+        public string TutorialName { get; set; }
+        public int NpcId { get; set; }
+        public string TextEN { get; set; }
+        public string TextZHTW { get; set; }
+        public string TextZHCN { get; set; }
+        public string TextJP { get; set; }
+        public string TextKR { get; set; }
+        public string TextFR { get; set; }
+        public string TextTH { get; set; }
+    }
+}

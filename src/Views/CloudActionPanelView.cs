@@ -1,0 +1,9 @@
+using UnityEngine.UI;
+
+namespace QUARENEX.Views
+{
+    public class CloudActionPanelView : BasePanelView
+    {
+        public Button CloseButton;
+    }
+}

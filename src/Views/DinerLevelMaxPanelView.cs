@@ -1,0 +1,6 @@
+namespace QUARENEX.Views
+{
+    public class DinerLevelMaxPanelView : BasePanelView
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace QUARENEX.Views
+{
+    public class FBInviteRewardPanelView : BasePanelView
+    {
+        public void Init()
+        {
+            RefreshLanguage();
+        }
+    }
+}

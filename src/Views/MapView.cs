@@ -1,0 +1,28 @@
+using UnityEngine;
+
+namespace QUARENEX.Views
+{
+    /// <summary>
+    /// The world behind the UI: the kitchen, or the map of a trigger event scene.
+    /// </summary>
+    public class MapView : BaseUIView
+    {
+        public GameObject KitchenContainer;
+        public GameObject EventMapContainer;
+
+        public string CurrentMapName { get; private set; }
+
+        public void Init()
+        {
+            ShowMap("Kitchen");
+            ViewManager.ResumeMapMusic();
+        }
+
+        public void ShowMap(string mapName)
+        {
+            CurrentMapName = mapName;
+            KitchenContainer.SetActive(mapName == "Kitchen");
+            EventMapContainer.SetActive(mapName != "Kitchen");
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace QUARENEX.Views
+{
+    public class QuitGamePanelView : BasePanelView
+    {
+        public void Init()
+        {
+            RefreshLanguage();
+        }
+
+        public void OnConfirmButtonClick()
+        {
+            SoundManager.PlayButtonGeneral();
+            Application.Quit();
+        }
+    }
+}

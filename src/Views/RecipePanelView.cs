@@ -1,0 +1,10 @@
+namespace QUARENEX.Views
+{
+    public class RecipePanelView : BasePanelView
+    {
+        public void OnBackButtonClick()
+        {
+            OnCloseButtonClick();
+        }
+    }
+}

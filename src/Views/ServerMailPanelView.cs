@@ -1,0 +1,10 @@
+namespace QUARENEX.Views
+{
+    public class ServerMailPanelView : BasePanelView
+    {
+        public void Init()
+        {
+            RefreshLanguage();
+        }
+    }
+}

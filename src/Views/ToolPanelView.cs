@@ -1,0 +1,10 @@
+namespace QUARENEX.Views
+{
+    public class ToolPanelView : BasePanelView
+    {
+        public void Init()
+        {
+            RefreshLanguage();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace QUARENEX.Views
+{
+    public class TriggerEventResultPanelView : BasePanelView
+    {
+        public void OnCollectButtonClick()
+        {
+            SoundManager.PlayButtonGeneral();
+            Close();
+        }
+    }
+}

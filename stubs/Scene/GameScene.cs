@@ -1,0 +1,64 @@
+// Stand-in for the Unity scene and its prefabs: builds the "ProjectRoot" object (whose wiring builds
+// ViewManager and every view), sets every panel inactive and gives each prefab field a prefab that
+// carries the element view its panel creates.
+using System;
+using System.Linq;
+using QUARENEX.Controllers;
+using QUARENEX.Managers;
+using QUARENEX.Views;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace QUARENEX.Scene
+{
+    public static class GameScene
+    {
+        /// <summary>
+        /// Builds the scene on a clean engine; ResetGame's LoadScene builds it again.
+        /// </summary>
+        public static ProjectRoot Load()
+        {
+            Engine.Reset();
+            SceneManager.SceneBuilder = () => Build();
+            return Build();
+        }
+
+        private static ProjectRoot Build()
+        {
+            _prefabs = new GameObject("Prefabs");
+            _prefabs.SetActive(false);
+            ProjectRoot root = new GameObject("ProjectRoot").AddComponent<ProjectRoot>();
+            ViewManager viewManager = root.ViewManager;
+            foreach (BasePanelView panel in root.GetComponentsInChildren<BasePanelView>(true))
+            {
+                panel.gameObject.SetActive(false);
+            }
+            viewManager.IngredientPanelView.ElementPrefab = Prefab<IngredientElementView>();
+            viewManager.EventPackPanelView.ElementPrefab = Prefab<EventPackElementView>();
+            viewManager.PassIAPPanelView.ElementPrefab = Prefab<PassIAPElementView>();
+            viewManager.ShopPanelView.ElementPrefab = Prefab<ShopBuyElementView>();
+            viewManager.NotEnoughGemPanelView.ElementPrefab = Prefab<NotEnoughGemElementView>();
+            viewManager.DailyBonusPanelView.ElementPrefab = Prefab<DailyBonusElementView>();
+            viewManager.ShopMatchPanelView.TilePrefab = Prefab<ShopMatchTileView>();
+            viewManager.ShopMatchPanelView.ItemViewPrefab = Prefab<ShopMatchItemElementView>();
+            viewManager.ShopMatchPanelView.ResultPrefab = Prefab<ShopGachaResultView>();
+            viewManager.DecorationPanelView.ElementPrefab = Prefab<DecorationElementView>();
+            viewManager.EventPanelView.ElementPrefab = Prefab<EventChallengeElementView>();
+            return root;
+        }
+
+        private static GameObject _prefabs;
+
+        /// <summary>
+        /// A prefab is an active object holding the view, kept under an inactive holder so that it
+        /// never runs; Instantiate copies it.
+        /// </summary>
+        private static GameObject Prefab<T>() where T : Component
+        {
+            GameObject prefab = new GameObject(typeof(T).Name);
+            prefab.transform.SetParent(_prefabs.transform);
+            prefab.AddComponent<T>();
+            return prefab;
+        }
+    }
+}
