@@ -8,6 +8,7 @@ using QUARENEX.Managers;
 using QUARENEX.Views;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 namespace QUARENEX.Scene
 {
@@ -44,6 +45,13 @@ namespace QUARENEX.Scene
             viewManager.ShopMatchPanelView.ResultPrefab = Prefab<ShopGachaResultView>();
             viewManager.DecorationPanelView.ElementPrefab = Prefab<DecorationElementView>();
             viewManager.EventPanelView.ElementPrefab = Prefab<EventChallengeElementView>();
+            viewManager.ShopGachaPanelView.TilePrefab = Prefab<ShopGachaTileView>();
+            viewManager.ShopGachaPanelView.PatternPrefab = Prefab<ShopGachaPatternView>();
+            viewManager.ShopGachaPanelView.ProgressPrefab = Prefab<ShopGachaProgressView>();
+            viewManager.ShopGachaPanelView.ResultPrefab = Prefab<ShopGachaResultView>();
+            // The scene lays these two panels' content out in a vertical layout group.
+            new GameObject("Content").AddComponent<VerticalLayoutGroup>().transform.SetParent(viewManager.IngredientPanelView.transform);
+            new GameObject("Content").AddComponent<VerticalLayoutGroup>().transform.SetParent(viewManager.OptionPanelView.transform);
             return root;
         }
 

@@ -19,8 +19,6 @@ namespace UnityEngine
         public override bool Equals(object other) => base.Equals(other);
         public override int GetHashCode() => base.GetHashCode();
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
-
         /// <summary>Copies the original's whole object (components, children), keeps local position under parent.</summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent);
 
@@ -137,8 +135,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
-
         /// <summary>Calls the named parameterless method after time seconds of the engine clock.</summary>
         public void Invoke(string methodName, float time) => Engine.Invokes.Add((this, methodName, Engine.Now + time));
     }
@@ -175,12 +171,6 @@ namespace UnityEngine
             if (worldPositionStays) position = world;
             Engine.ActivationChanged(go, was);
         }
-
-        public void SetAsLastSibling()
-        {
-            _parent?.children.Remove(this);
-            _parent?.children.Add(this);
-        }
     }
 
     public class RectTransform : Transform
@@ -205,8 +195,6 @@ namespace UnityEngine
                 offsetMax += new Vector2(d.x * (1 - pivot.x), d.y * (1 - pivot.y));
             }
         }
-
-        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
     }
 
     public class YieldInstruction { }

@@ -86,10 +86,7 @@ namespace UnityEngine.UI
         public TextGenerator cachedTextGenerator => new TextGenerator(text ?? "");
     }
 
-    public class Button : MonoBehaviour
-    {
-        public bool interactable { get; set; } = true;
-    }
+    public class Button : MonoBehaviour { }
 
     public class InputField : MonoBehaviour
     {
