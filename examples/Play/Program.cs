@@ -19,7 +19,14 @@ namespace QUARENEX.Play
     /// </summary>
     public static class Program
     {
-        private static ProjectRoot _root;
+        /// <summary>
+        /// The live root: ResetGame builds the scene again with a new one.
+        /// </summary>
+        private static ProjectRoot Root
+        {
+            get { return GameObject.Find("ProjectRoot").GetComponent<ProjectRoot>(); }
+        }
+
         private static int _eventsShown;
         private static int _urlsShown;
 
@@ -33,7 +40,7 @@ namespace QUARENEX.Play
                 Console.WriteLine("> " + line);
                 Console.WriteLine(Execute(line));
             }
-            _root.OnApplicationQuit();
+            Root.OnApplicationQuit();
             return 0;
         }
 
@@ -56,9 +63,9 @@ namespace QUARENEX.Play
             {
                 PlayerPrefs.SetString("language", options["--language"]);
             }
-            _root = GameScene.Load();
+            GameScene.Load();
             Engine.Run(3f);
-            return _root;
+            return Root;
         }
 
         /// <summary>
@@ -113,7 +120,7 @@ namespace QUARENEX.Play
         {
             if (name == "ViewManager")
             {
-                return _root.ViewManager;
+                return Root.ViewManager;
             }
             int bracket = name.IndexOf('[');
             if (bracket >= 0)
@@ -122,17 +129,17 @@ namespace QUARENEX.Play
                 int index = int.Parse(name.Substring(bracket + 1).TrimEnd(']'));
                 return Live<Component>().Where(x => x.GetType().Name == typeName).ElementAt(index);
             }
-            FieldInfo field = _root.ViewManager.GetType().GetField(name);
+            FieldInfo field = Root.ViewManager.GetType().GetField(name);
             if (field == null)
             {
                 throw new ArgumentException("no target " + name);
             }
-            return field.GetValue(_root.ViewManager);
+            return field.GetValue(Root.ViewManager);
         }
 
         private static IEnumerable<T> Live<T>() where T : Component
         {
-            return _root.GetComponentsInChildren<T>();
+            return Root.GetComponentsInChildren<T>();
         }
 
         /// <summary>

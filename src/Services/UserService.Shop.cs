@@ -108,12 +108,12 @@ namespace QUARENEX.Services
         }
 
         /// <summary>
-        /// New slots for the diner level, every slot drawn again and not bought, then the countdown
-        /// restarts (ShopPanelView rebinds its slots when it sees the full refresh time).
+        /// Every slot drawn again and not bought, then the countdown restarts (ShopPanelView rebinds
+        /// its slots when it sees the full refresh time). The slot count stays as ShopPanelView built
+        /// its views: slots a level-up unlocks are added at the next start.
         /// </summary>
         public void RefreshShop()
         {
-            InitUserShopSlot();
             foreach (UserShopSlot userShopSlot in UserShopSlotList)
             {
                 DrawShopBuyConfig(userShopSlot);

@@ -99,9 +99,13 @@ namespace QUARENEX.Services
             }
         }
 
+        /// <summary>
+        /// Finishes a tutorial not yet finished, started or not: ShopMatchPanelView finishes
+        /// PatternHintArrow, which nothing starts, on the first close of its guide.
+        /// </summary>
         public void CheckFinishTutorial(string tutorialName)
         {
-            if (IsTutorialStarted(tutorialName))
+            if (UserTutorialDict.ContainsKey(tutorialName) && !IsTutorialFinished(tutorialName))
             {
                 UserTutorialDict[tutorialName].ActionType = "Finished";
                 UserTutorialDao.Save(UserTutorialDict[tutorialName]);

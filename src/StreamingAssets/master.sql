@@ -444,6 +444,7 @@ INSERT INTO UIText (UITextName,TextEN) VALUES ('IngredientPanelText6','Throw awa
 INSERT INTO UIText (UITextName,TextEN) VALUES ('NotEnoughText','Not enough {0}!');
 INSERT INTO UIText (UITextName,TextEN) VALUES ('ReachLevelText','Reach level {0}');
 INSERT INTO UIText (UITextName,TextEN) VALUES ('RefreshInText','New items in {0}');
+INSERT INTO UIText (UITextName,TextEN) VALUES ('ShopBoughtText','Sold out');
 INSERT INTO UIText (UITextName,TextEN) VALUES ('RestoreFailText','Restore failed. Please try again later.');
 INSERT INTO UIText (UITextName,TextEN) VALUES ('RestoreSuccessText','Your purchases were restored.');
 INSERT INTO UIText (UITextName,TextEN) VALUES ('SelectCharacterPanelText4','So your name is {0}?');

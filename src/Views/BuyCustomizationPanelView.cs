@@ -4,7 +4,8 @@ using QUARENEX.Business;
 namespace QUARENEX.Views
 {
     /// <summary>
-    /// Offers one locked customization for its price; buying unlocks and equips it.
+    /// Offers one locked customization for its price; buying unlocks and equips it. Event and
+    /// invite items, and items above the diner level, have no buy button.
     /// </summary>
     public class BuyCustomizationPanelView : BasePanelView
     {
@@ -13,6 +14,7 @@ namespace QUARENEX.Views
         public Text DescriptionText;
         public Image CurrencyIcon;
         public Text PriceText;
+        public Button BuyButton;
 
         private UserCustomization _userCustomization;
 
@@ -26,6 +28,8 @@ namespace QUARENEX.Views
             CurrencyIcon.sprite = ViewManager.UIAtlas.GetSprite("icon_" + customization.UnlockType.ToLower());
             PriceText.text = Converters.ShortenNumberText(customization.UnlockCurrencyAmount);
             ViewManager.UpdateBuyCurrencyText(PriceText, customization.UnlockType);
+            BuyButton.gameObject.SetActive((customization.UnlockType == "Coin" || customization.UnlockType == "Gem" || customization.UnlockType == "Cash")
+                && customization.UnlockDinerLevel <= UserService.UserData.DinerLevel);
             RefreshLanguage();
         }
 

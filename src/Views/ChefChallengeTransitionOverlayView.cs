@@ -11,6 +11,7 @@ namespace QUARENEX.Views
     {
         public void Init()
         {
+            ViewManager.HUDView.UpdateChefChallengeProgress();
             RefreshLanguage();
             StartCoroutine(TransitionAnimation());
         }

@@ -10,7 +10,7 @@ namespace QUARENEX.Views
 {
 	/// <summary>
 	/// The daily-bonus calendar. A tile is collected automatically whenever the cooldown reaches
-	/// zero.
+	/// zero while the panel is open.
 	/// </summary>
 	public class DailyBonusPanelView : BasePanelView
 	{
@@ -73,7 +73,7 @@ namespace QUARENEX.Views
 		{
 			DailyBonusRemainTimeText.text = string.Format(UserService.GetUIText("DailyBonusPanelText1"), Converters.UnitTimerText(_userData.DailyBonusCooldownTime, true, 2));
 
-			if (UserService.UserData.DailyBonusCooldownTime == 0)
+			if (UserService.UserData.DailyBonusCooldownTime == 0 && IsShowing())
 			{
 				// Stored for ResetRewardAndEarnAnimation, which runs later as a coroutine.
 				_initOpenPanel = (bool)temp;

@@ -733,6 +733,7 @@ namespace QUARENEX.Views
 		}
 
 		public void OnResetFBInviteButtonClick() {
+			UserService.UpdateUsedCheat();
 			FacebookService.ResetInvite();
 		}
 
@@ -748,6 +749,7 @@ namespace QUARENEX.Views
 		}
 
 		public void OnSkipAllStarterPackButtonClick() {
+			UserService.UpdateUsedCheat();
 			var us = UserService.UserStarterPack;
 
 			// Config id 4 is marked as the last starter pack. Setting it as purchased and in
@@ -764,6 +766,7 @@ namespace QUARENEX.Views
 		}
 
 		public void OnEventPackTimeButtonClick() {
+			UserService.UpdateUsedCheat();
 			if (UserService.CanShowEventPack()) {
 				//24 hour 30 sec
 				UserService.UserData.EventPackRemainTime = 24 * 3600 + 30;
@@ -814,6 +817,7 @@ namespace QUARENEX.Views
 		}
 
 		public void OnAddFBInviteCountButtonClick() {
+			UserService.UpdateUsedCheat();
 
 			var currentInviteCount =
 				(from x in UserService.UserFBInviteRewardDict.Values

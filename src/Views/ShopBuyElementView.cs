@@ -16,7 +16,7 @@ namespace QUARENEX.Views
         public Image CurrencyIcon;
         public Text PriceText;
         public Button BuyButton;
-        public GameObject BoughtContainer;
+        public Text BoughtText;
 
         public UserShopSlot UserShopSlot { get; set; }
 
@@ -31,8 +31,15 @@ namespace QUARENEX.Views
             PriceText.text = Converters.ShortenNumberText(shopBuyConfig.UnlockRequireAmount);
             ViewManager.UpdateBuyCurrencyText(PriceText, shopBuyConfig.UnlockType);
             BuyButton.gameObject.SetActive(!UserShopSlot.IsBought);
-            BoughtContainer.SetActive(UserShopSlot.IsBought);
+            CurrencyIcon.gameObject.SetActive(!UserShopSlot.IsBought);
+            PriceText.gameObject.SetActive(!UserShopSlot.IsBought);
+            BoughtText.gameObject.SetActive(UserShopSlot.IsBought);
             RefreshLanguage();
+        }
+
+        public override void RefreshLanguage()
+        {
+            BoughtText.text = UserService.GetUIText("ShopBoughtText");
         }
 
         public void OnBuyButtonClick()

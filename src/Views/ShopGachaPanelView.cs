@@ -37,7 +37,7 @@ namespace QUARENEX.Views
 
         public LayoutGroup TileGrid;
         public GameObject TilePrefab;
-        private List<ShopGachaTileView> _tileViewList = new List<ShopGachaTileView>();
+        private List<ShopGachaTileView> _tileViewList;
         private List<List<ShopGachaTileView>> _patternTileList = new List<List<ShopGachaTileView>>();
 
         public Text AttemptCountText;
@@ -51,11 +51,11 @@ namespace QUARENEX.Views
         public GameObject PatternContainer;
         public LayoutGroup PatternGrid;
         public GameObject PatternPrefab;
-        private List<ShopGachaPatternView> _patternViewList = new List<ShopGachaPatternView>();
+        private List<ShopGachaPatternView> _patternViewList;
 
         public LayoutGroup ProgressGrid;
         public GameObject ProgressPrefab;
-        private List<ShopGachaProgressView> _progressList = new List<ShopGachaProgressView>();
+        private List<ShopGachaProgressView> _progressList;
 
         public GameObject RetryContainer;
         public Text RetryAttemptCountText;
@@ -65,9 +65,8 @@ namespace QUARENEX.Views
         public Text ResultTitleText;
         public LayoutGroup ResultGrid;
         public GameObject ResultPrefab;
-        private List<ShopGachaResultView> _resultList = new List<ShopGachaResultView>();
+        private List<ShopGachaResultView> _resultList;
         private List<GachaItemInfo> _resultInfoList = new List<GachaItemInfo>();
-        private List<GachaItemInfo> _ingredientInfoList = new List<GachaItemInfo>();
         private GachaItemInfo _coinInfo;
         public Text NoItemFoundText;
         public GameObject ContinueContainer;
@@ -81,22 +80,11 @@ namespace QUARENEX.Views
         {
             if (!_inited)
             {
-                for (int i = 0; i < BOARD_SIZE * BOARD_SIZE; ++i)
-                {
-                    _tileViewList.Add(CreateTileView());
-                }
-                for (int i = 0; i < 2 * PATTERN_SIZE * PATTERN_SIZE; ++i)
-                {
-                    _patternViewList.Add(CreatePatternView());
-                }
-                for (int i = 0; i < 2 * PATTERN_TILE_COUNT; ++i)
-                {
-                    _progressList.Add(CreateProgressView());
-                }
-                for (int i = 0; i < RESULT_COUNT; ++i)
-                {
-                    _resultList.Add(CreateResultView());
-                }
+                _tileViewList = CreateViews<ShopGachaTileView>(TilePrefab, TileGrid, BOARD_SIZE * BOARD_SIZE);
+                _tileViewList.ForEach(x => x.Init());
+                _patternViewList = CreateViews<ShopGachaPatternView>(PatternPrefab, PatternGrid, 2 * PATTERN_SIZE * PATTERN_SIZE);
+                _progressList = CreateViews<ShopGachaProgressView>(ProgressPrefab, ProgressGrid, 2 * PATTERN_TILE_COUNT);
+                _resultList = CreateViews<ShopGachaResultView>(ResultPrefab, ResultGrid, RESULT_COUNT);
                 _inited = true;
             }
             _userShopGacha = userShopGacha;
@@ -115,22 +103,15 @@ namespace QUARENEX.Views
             _doubleShopGachaBonus = UserService.HasDoubleShopGachaBonus();
             UpdateAttemptCount(true);
 
-            foreach (var tileView in _tileViewList)
-            {
-                tileView.ResetLayout(_userShopGacha.ShopGacha.EventId != 0);
-            }
+            _tileViewList.ForEach(x => x.ResetLayout(_userShopGacha.ShopGacha.EventId != 0));
             _resultInfoList.Clear();
-            foreach (var result in _resultList)
-            {
-                result.Init(null);
-            }
+            _resultList.ForEach(x => x.Init(null));
 
             var level = UserService.UserData.DinerLevel;
             var config = DrawByWeight(UserService.GetShopGachaConfigList(_userShopGacha.ShopGachaId)
                 .Where(x => x.StartDinerLevel <= level && level <= x.EndDinerLevel).ToList(), x => x.Weight);
             _shopGachaConfigId = config.ShopGachaConfigId;
             _patternTileList.Clear();
-            _ingredientInfoList.Clear();
             PlacePattern(UserService.GetIngredient(config.IngredientType1, config.IngredientRarity1), config.IngredientQuantity1);
             PlacePattern(UserService.GetIngredient(config.IngredientType2, config.IngredientRarity2), config.IngredientQuantity2);
             _remainItemCount = 2 * PATTERN_TILE_COUNT;
@@ -146,14 +127,11 @@ namespace QUARENEX.Views
             }
             _coinInfo = new GachaItemInfo() { CurrencyType = "Coin" };
 
-            foreach (var progress in _progressList)
-            {
-                progress.Init(true);
-            }
+            _progressList.ForEach(x => x.Init(true));
             RetryContainer.SetActive(false);
             ResultContainer.SetActive(false);
             PatternContainer.SetActive(true);
-            StartTutorial("PatternHintDialog");
+            UserService.CheckStartTutorial("PatternHintDialog");
         }
 
         /// <summary>
@@ -183,7 +161,6 @@ namespace QUARENEX.Views
                 tileView.UpdateIngredientInfo(ingredient, quantity);
             }
             _patternTileList.Add(tileList);
-            _ingredientInfoList.Add(new GachaItemInfo() { Ingredient = ingredient });
         }
 
         private static T DrawByWeight<T>(List<T> list, Func<T, float> weight)
@@ -221,7 +198,7 @@ namespace QUARENEX.Views
                 --_remainSteps;
                 if (_remainSteps == 2 && _remainItemCount > 0)
                 {
-                    StartTutorial("AddStepDialog");
+                    UserService.CheckStartTutorial("AddStepDialog");
                 }
             }
             AttemptCountText.text = _remainSteps.ToString();
@@ -244,9 +221,7 @@ namespace QUARENEX.Views
             UserService.EarnIngredient(ingredient.IngredientId, _doubleIngredientBuff ? quantity * 2 : quantity);
             UserService.DiscoverIngredient(ingredient.IngredientId);
 
-            var info = _ingredientInfoList.First(x => x.Ingredient.IngredientId == ingredient.IngredientId);
-            info.IngredientQuantity += quantity;
-            AddResult(info);
+            AddResult(_resultInfoList.FirstOrDefault(x => x.Ingredient == ingredient) ?? new GachaItemInfo() { Ingredient = ingredient }).IngredientQuantity += quantity;
             --_remainItemCount;
 
             // Pattern i owns progress views i*3 to i*3+2, marked as many as its shown tiles.
@@ -269,60 +244,34 @@ namespace QUARENEX.Views
             AddResult(_coinInfo);
         }
 
+        /// <summary>
+        /// Hints the tiles of the flipped tile's shape that share a side with it.
+        /// </summary>
         public void CheckShowHintAfterFlip(ShopGachaTileView tileView)
         {
+            var i = _tileViewList.IndexOf(tileView);
             foreach (var patternTile in _patternTileList.First(x => x.Contains(tileView)))
             {
-                patternTile.CheckShowHint();
+                var k = _tileViewList.IndexOf(patternTile);
+                if (Math.Abs(i / BOARD_SIZE - k / BOARD_SIZE) + Math.Abs(i % BOARD_SIZE - k % BOARD_SIZE) == 1)
+                {
+                    patternTile.CheckShowHint();
+                }
             }
         }
 
-        private void AddResult(GachaItemInfo info)
+        private GachaItemInfo AddResult(GachaItemInfo info)
         {
             if (!_resultInfoList.Contains(info))
             {
                 _resultInfoList.Add(info);
             }
+            return info;
         }
 
-        private void StartTutorial(string tutorialName)
+        private List<T> CreateViews<T>(GameObject prefab, LayoutGroup grid, int count) where T : Component
         {
-            if (!UserService.IsTutorialStarted(tutorialName) && !UserService.IsTutorialFinished(tutorialName))
-            {
-                UserService.CheckStartTutorial(tutorialName);
-            }
-        }
-
-        public ShopGachaTileView CreateTileView()
-        {
-            var gameObject = Instantiate(TilePrefab, TileGrid.transform);
-            var tileView = gameObject.GetComponent<ShopGachaTileView>();
-            tileView.Init();
-            return tileView;
-        }
-
-        public ShopGachaPatternView CreatePatternView()
-        {
-            var gameObject = Instantiate(PatternPrefab, PatternGrid.transform);
-            var patternView = gameObject.GetComponent<ShopGachaPatternView>();
-            patternView.Init(null);
-            return patternView;
-        }
-
-        public ShopGachaProgressView CreateProgressView()
-        {
-            var gameObject = Instantiate(ProgressPrefab, ProgressGrid.transform);
-            var progressView = gameObject.GetComponent<ShopGachaProgressView>();
-            progressView.Init(false);
-            return progressView;
-        }
-
-        public ShopGachaResultView CreateResultView()
-        {
-            var gameObject = Instantiate(ResultPrefab, ResultGrid.transform);
-            var resultView = gameObject.GetComponent<ShopGachaResultView>();
-            resultView.Init(null);
-            return resultView;
+            return Enumerable.Range(0, count).Select(i => Instantiate(prefab, grid.transform).GetComponent<T>()).ToList();
         }
 
         private void ShowRetry()
@@ -373,11 +322,8 @@ namespace QUARENEX.Views
             ResultContainer.SetActive(true);
             UpdateResultContainer();
 
-            if (!UserService.IsTutorialFinished("AddStepDialog"))
-            {
-                UserService.CheckFinishTutorial("AddStepDialog");
-            }
-            StartTutorial("FinishShopDialog");
+            UserService.CheckFinishTutorial("AddStepDialog");
+            UserService.CheckStartTutorial("FinishShopDialog");
             UserService.TrackStats(_retried ? "shopgacha_gem_{0}" : "shopgacha_{0}",
                 _resultInfoList.Count(x => x.Ingredient != null).ToString(), _shopGachaConfigId.ToString(), string.Empty);
         }
@@ -409,12 +355,16 @@ namespace QUARENEX.Views
         {
             base.Close();
             ViewManager.ShopPanelView.Close();
-            StartTutorial("PreChallengeDialog");
+            UserService.CheckStartTutorial("PreChallengeDialog");
         }
 
+        /// <summary>
+        /// The result buttons wait while a tutorial bubble runs (nothing here starts FinishDialog,
+        /// which the match gacha waits for).
+        /// </summary>
         public void OnConfirmResultButtonClick()
         {
-            if (UserService.IsTutorialFinished("FinishDialog"))
+            if (!UserService.HasTutorialActivated())
             {
                 SoundManager.PlayButtonGeneral();
                 ViewManager.GameOverlayView.ShowSwitchSceneOverlay(Close, "Kitchen", false);
@@ -423,7 +373,7 @@ namespace QUARENEX.Views
 
         public void OnRestartButtonClick()
         {
-            if (UserService.IsTutorialFinished("FinishDialog"))
+            if (!UserService.HasTutorialActivated())
             {
                 SoundManager.PlayButtonGeneral();
                 GenerateNewBoard();

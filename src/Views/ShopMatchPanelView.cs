@@ -148,7 +148,7 @@ namespace QUARENEX.Views
 				}
 
 				// create result views
-				for (int i = 0; i < BOARD_SIZE; ++i)
+				for (int i = 0; i < 5; ++i)
 				{
 					_resultList.Add(CreateResultView(ResultGrid.transform));
 				}
@@ -786,8 +786,6 @@ namespace QUARENEX.Views
 					doubleBonus = _doubleShopGachaBonus;
 				}
 				
-				// _resultList holds BOARD_SIZE (4) views. This indexing needs at most that many
-				// distinct results.
 				_resultList[index].Init(result, doubleBonus);
 				
 				++index;

@@ -55,7 +55,7 @@ namespace UnityEngine
 
     public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
 
-    /// <summary>Keeps every logged line in Logs; prints them only when Echo is on.</summary>
+    /// <summary>Keeps every logged line in Logs; prints them when Echo is on or in a development build.</summary>
     public static class Debug
     {
         public static List<string> Logs { get; } = new List<string>();
@@ -70,7 +70,7 @@ namespace UnityEngine
         private static void Write(string line)
         {
             Logs.Add(line);
-            if (Echo) Console.WriteLine(line);
+            if (Echo || isDebugBuild) Console.WriteLine(line);
         }
     }
 

@@ -19,7 +19,6 @@ namespace QUARENEX.Tests
     public sealed class Game : IDisposable
     {
         public readonly string Folder;
-        public ProjectRoot Root;
 
         public Game(params string[] options)
         {
@@ -28,6 +27,7 @@ namespace QUARENEX.Tests
             Restart(options);
         }
 
+        public ProjectRoot Root { get { return GameObject.Find("ProjectRoot").GetComponent<ProjectRoot>(); } }
         public ViewManager View { get { return Root.ViewManager; } }
         public UserService User { get { return SC.Resolve<UserService>(); } }
 
@@ -37,7 +37,7 @@ namespace QUARENEX.Tests
         public void Restart(params string[] options)
         {
             Melsatra.Data.IDataAccessObjectExtensionMethods.Connection?.Close();
-            Root = Program.Start(new[] { "--data", Folder }.Concat(options).ToArray());
+            Program.Start(new[] { "--data", Folder }.Concat(options).ToArray());
         }
 
         public void Run(float seconds = 3f)
