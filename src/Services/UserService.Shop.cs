@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using QUARENEX.Models;
@@ -86,21 +87,29 @@ namespace QUARENEX.Services
         }
 
         /// <summary>
+        /// Picks one item with a chance proportional to its weight, as GetShopMatchItemList does;
+        /// null for an empty list.
+        /// </summary>
+        public T DrawByWeight<T>(List<T> candidateList, Func<T, float> weight) where T : class
+        {
+            float randomWeight = SecureRandom.value * candidateList.Sum(weight);
+            foreach (T candidate in candidateList)
+            {
+                if (randomWeight <= weight(candidate))
+                    return candidate;
+                randomWeight -= weight(candidate);
+            }
+            return candidateList.LastOrDefault();
+        }
+
+        /// <summary>
         /// Weighted draw among the configs of the slot whose diner-level range holds the player's
         /// level (event configs only while their event runs). A weight of 0 is never picked.
         /// </summary>
         private void DrawShopBuyConfig(UserShopSlot userShopSlot)
         {
             List<ShopBuyConfig> candidateList = ShopBuyConfigList.Where(x=>x.Slot == userShopSlot.Slot && x.Weight > 0 && x.StartDinerLevel <= UserData.DinerLevel && UserData.DinerLevel <= x.EndDinerLevel && (x.EventId == 0 || x.EventId == UserData.ServerEventId)).ToList();
-            float randomWeight = SecureRandom.value * candidateList.Sum(x=>x.Weight);
-            ShopBuyConfig result = null;
-            foreach (ShopBuyConfig shopBuyConfig in candidateList)
-            {
-                result = shopBuyConfig;
-                if (randomWeight < shopBuyConfig.Weight)
-                    break;
-                randomWeight -= shopBuyConfig.Weight;
-            }
+            ShopBuyConfig result = DrawByWeight(candidateList, x=>x.Weight);
 
             userShopSlot.ShopBuyConfig = result;
             userShopSlot.ShopBuyConfigId = result == null ? 0 : result.ShopBuyConfigId;

@@ -108,7 +108,7 @@ namespace QUARENEX.Views
             _resultList.ForEach(x => x.Init(null));
 
             var level = UserService.UserData.DinerLevel;
-            var config = DrawByWeight(UserService.GetShopGachaConfigList(_userShopGacha.ShopGachaId)
+            var config = UserService.DrawByWeight(UserService.GetShopGachaConfigList(_userShopGacha.ShopGachaId)
                 .Where(x => x.StartDinerLevel <= level && level <= x.EndDinerLevel).ToList(), x => x.Weight);
             _shopGachaConfigId = config.ShopGachaConfigId;
             _patternTileList.Clear();
@@ -116,7 +116,7 @@ namespace QUARENEX.Views
             PlacePattern(UserService.GetIngredient(config.IngredientType2, config.IngredientRarity2), config.IngredientQuantity2);
             _remainItemCount = 2 * PATTERN_TILE_COUNT;
 
-            var bonus = DrawByWeight(UserService.GetShopGachaBonusList(_userShopGacha.ShopGachaId)
+            var bonus = UserService.DrawByWeight(UserService.GetShopGachaBonusList(_userShopGacha.ShopGachaId)
                 .Where(x => x.StartDinerLevel <= level && level <= x.EndDinerLevel).ToList(), x => x.Weight);
             var freeTileList = _tileViewList.Where(x => x.Ingredient == null).OrderBy(x => SecureRandom.value).ToList();
             freeTileList[0].UpdateShopGachaBonus(new GachaItemInfo() { CurrencyType = bonus.CurrencyType1, CurrencyAmount = bonus.CurrencyAmount1 });
@@ -161,20 +161,6 @@ namespace QUARENEX.Views
                 tileView.UpdateIngredientInfo(ingredient, quantity);
             }
             _patternTileList.Add(tileList);
-        }
-
-        private static T DrawByWeight<T>(List<T> list, Func<T, float> weight)
-        {
-            var randomWeight = SecureRandom.value * list.Sum(weight);
-            foreach (var item in list)
-            {
-                if (randomWeight <= weight(item))
-                {
-                    return item;
-                }
-                randomWeight -= weight(item);
-            }
-            return list.Last();
         }
 
         public bool HasAttemptCountAndItem()
