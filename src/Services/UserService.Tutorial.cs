@@ -20,11 +20,11 @@ namespace QUARENEX.Services
         private List<TutorialText> _TutorialTextList;
 
         /// <summary>
-        /// The tutorial's lines in order.
+        /// The tutorial's lines in order, in the saved language.
         /// </summary>
-        public List<TutorialText> GetTutorialTextList(string tutorialName)
+        public List<string> GetTutorialTextList(string tutorialName)
         {
-            return TutorialTextList.Where(x=>x.TutorialName == tutorialName).ToList();
+            return TutorialTextList.Where(x=>x.TutorialName == tutorialName).Select(x=>GetLanguageText(x.TextEN, x.TextZHTW, x.TextZHCN, x.TextFR, x.TextJP, x.TextKR, x.TextTH)).ToList();
         }
 
         /// <summary>

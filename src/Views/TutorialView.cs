@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using QUARENEX.Business;
 
 namespace QUARENEX.Views
 {
@@ -15,7 +14,7 @@ namespace QUARENEX.Views
         public Text BubbleText;
 
         private string _tutorialName;
-        private List<TutorialText> _tutorialTextList;
+        private List<string> _tutorialTextList;
         private int _index;
 
         public void Init(string tutorialName)
@@ -31,7 +30,7 @@ namespace QUARENEX.Views
             NpcBubble.SetActive(_index < _tutorialTextList.Count);
             if (_index < _tutorialTextList.Count)
             {
-                BubbleText.text = _tutorialTextList[_index].TextEN;
+                BubbleText.text = _tutorialTextList[_index];
             }
         }
 

@@ -65,8 +65,11 @@ namespace QUARENEX.Tests
         {
             using (Game game = new Game("--language", "FR"))
             {
-                game.View.InitLoadingScreen();
-                Assert.Equal("Chargement...", game.View.LoadingScreenView.LoadingText.text);
+                game.View.ShowLoadingText(true);
+                game.Run(1f);
+                Assert.StartsWith("Chargement", game.View.LoadingTextView.LoadingText.text);
+                game.View.ShowLoadingText(false);
+                Assert.False(game.View.LoadingTextView.IsShowing());
                 PlayerPrefs.DeleteAll();
                 Application.systemLanguage = SystemLanguage.Japanese;
                 game.View.InitLoadingScreen();
