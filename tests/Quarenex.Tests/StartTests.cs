@@ -22,7 +22,7 @@ namespace QUARENEX.Tests
         }
 
         [Fact]
-        public void SecondStartWithANameShowsWhatsNewAndNoCreatePlayer()
+        public void SecondStartWithANameShowsWhatsNewAndNoCreatePlayerAndAnUpdateSetsRateUs()
         {
             using (Game game = new Game())
             {
@@ -31,6 +31,10 @@ namespace QUARENEX.Tests
                 game.Restart();
                 Assert.False(game.View.CreatePlayerPanelView.IsShowing());
                 Assert.True(game.View.WhatsNewPanelView.gameObject.activeSelf);
+                Assert.False(game.User.UserData.ShowRateUsPanel);
+                PlayerPrefs.SetString("quarenex_app_version", "2.0.0");
+                game.Restart();
+                Assert.True(game.User.UserData.ShowRateUsPanel);
             }
         }
 
