@@ -12,7 +12,5 @@ namespace QUARENEX.Business
 		public int AchievementId { get; set;}
 		public string AchievementType { get; set;}
 		public int Level { get; set;}
-		public int RequireAmount { get; set;}
-		public int RewardGroup { get; set;}
 	}
 }

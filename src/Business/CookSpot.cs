@@ -5,8 +5,5 @@ namespace QUARENEX.Business
 		public CookSpot()
 		{
 		}
-
-		public int Spot { get; set;}
-		public int UnlockDinerLevel { get; set;}
 	}
 }

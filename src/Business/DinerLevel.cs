@@ -8,6 +8,5 @@ namespace QUARENEX.Business
 
 		public int Level { get; set;}
 		public int NormalGachaEnergy { get; set;}
-		public int RewardGroup { get; set;}
 	}
 }

@@ -8,6 +8,5 @@ namespace QUARENEX.Business
 
 		public int FBInviteRewardId { get; set;}
 		public int RequireCount { get; set;}
-		public int RewardGroup { get; set;}
 	}
 }

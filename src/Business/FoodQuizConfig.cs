@@ -11,6 +11,5 @@ namespace QUARENEX.Business
 
 		public int FoodQuizConfigId { get; set;}
 		public int DinerLevel { get; set;}
-		public int RewardGroup { get; set;}
 	}
 }

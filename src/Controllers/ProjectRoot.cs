@@ -141,6 +141,8 @@ namespace QUARENEX.Controllers
 
         private void InitUserRows()
         {
+            // The running event comes first: the shop slots and event slots drawn below depend on it.
+            _userService.UpdateServerEvent();
             _userService.InitUserPlayerSkill();
             _userService.InitUserFirstOpen();
             _userService.InitUserAchievement();
@@ -156,7 +158,6 @@ namespace QUARENEX.Controllers
             _userService.InitUserEventChallengeRecipe();
             _userService.InitUserChefChallengeRecipe();
             _userService.InitUserFBInviteReward();
-            _userService.UpdateServerEvent();
         }
     }
 }

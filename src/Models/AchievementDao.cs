@@ -11,8 +11,6 @@ namespace QUARENEX.Models
                 AchievementId = record.AchievementId,
                 AchievementType = record.AchievementType,
                 Level = record.Level,
-                RequireAmount = record.RequireAmount,
-                RewardGroup = record.RewardGroup,
                 };
         }
 

@@ -10,7 +10,6 @@ namespace QUARENEX.Models
             return new QUARENEX.Business.DinerLevel(){
                 Level = record.Level,
                 NormalGachaEnergy = record.NormalGachaEnergy,
-                RewardGroup = record.RewardGroup,
                 };
         }
 

@@ -10,7 +10,6 @@ namespace QUARENEX.Models
             return new QUARENEX.Business.FBInviteReward(){
                 FBInviteRewardId = record.FBInviteRewardId,
                 RequireCount = record.RequireCount,
-                RewardGroup = record.RewardGroup,
                 };
         }
 

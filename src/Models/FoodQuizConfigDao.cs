@@ -10,7 +10,6 @@ namespace QUARENEX.Models
             return new QUARENEX.Business.FoodQuizConfig(){
                 FoodQuizConfigId = record.FoodQuizConfigId,
                 DinerLevel = record.DinerLevel,
-                RewardGroup = record.RewardGroup,
                 };
         }
 

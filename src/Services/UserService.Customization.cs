@@ -115,13 +115,19 @@ namespace QUARENEX.Services
         }
 
         /// <summary>
-        /// The spot of the customization's type takes it, replacing what it held.
+        /// The spot of the customization's type takes it, replacing what it held; the gachas'
+        /// maximum energy follows its "BonusEnergy".
         /// </summary>
         public void AssignUserCustomization(UserCustomization userCustomization)
         {
             UserCustomizationSpot userCustomizationSpot = GetUserCustomizationSpot(userCustomization.Customization.CustomizationType);
             userCustomizationSpot.CustomizationId = userCustomization.CustomizationId;
             UserCustomizationSpotDao.Save(userCustomizationSpot);
+            foreach (UserShopGacha userShopGacha in UserShopGachaList)
+            {
+                userShopGacha.MaxEnergy = GetShopGachaMaxEnergy(userShopGacha);
+                UserShopGachaDao.Save(userShopGacha);
+            }
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using QUARENEX.Models;
 using QUARENEX.Business;
-using UnityEngine;
 
 namespace QUARENEX.Services
 {

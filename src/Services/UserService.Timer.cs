@@ -66,6 +66,12 @@ namespace QUARENEX.Services
                     }
                     UserShopGachaDao.Save(userShopGacha);
                 }
+                else if (userShopGacha.Energy < userShopGacha.MaxEnergy)
+                {
+                    // the maximum was raised (skill, level, pet) while no countdown ran
+                    userShopGacha.EnergyRefreshRemainTime = userShopGacha.ShopGacha.RefillEnergyTime;
+                    UserShopGachaDao.Save(userShopGacha);
+                }
             }
 
             if (UserStarterPack.ActionRemainTime > 0)

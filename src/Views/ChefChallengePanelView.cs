@@ -7,7 +7,7 @@ namespace QUARENEX.Views
 {
     /// <summary>
     /// The chef challenge: how many challenge recipes are done, and the complete button once all
-    /// of them are, which shows the challenge reward.
+    /// of them are, which levels the diner up and shows the challenge reward.
     /// </summary>
     public class ChefChallengePanelView : BasePanelView
     {
@@ -32,6 +32,8 @@ namespace QUARENEX.Views
         public void OnCompleteButtonClick()
         {
             SoundManager.PlayButtonCollect();
+            UserService.DinerLevelUp();
+            ViewManager.HUDView.UpdateChefChallengeProgress();
             CompleteContainer.SetActive(false);
             ChallengeRewardContainer.SetActive(true);
         }

@@ -93,7 +93,6 @@ namespace QUARENEX.Views
         public void ShowToolPanel()
         {
             ViewManager.ToolPanelView.Show();
-            ViewManager.ToolPanelView.Init();
         }
     }
 }

@@ -10,8 +10,6 @@ namespace QUARENEX.Views
         public GameObject KitchenContainer;
         public GameObject EventMapContainer;
 
-        public string CurrentMapName { get; private set; }
-
         public void Init()
         {
             ShowMap("Kitchen");
@@ -20,7 +18,6 @@ namespace QUARENEX.Views
 
         public void ShowMap(string mapName)
         {
-            CurrentMapName = mapName;
             KitchenContainer.SetActive(mapName == "Kitchen");
             EventMapContainer.SetActive(mapName != "Kitchen");
         }

@@ -366,22 +366,10 @@ namespace QUARENEX.Views
             }
         }
 
-        public void OnShowGachaGuideButtonClick()
-        {
-            SoundManager.PlayButtonGeneral();
-            GachaGuideContainer.SetActive(true);
-        }
-
         public void OnCloseGachaGuideButtonClick()
         {
             SoundManager.PlayButtonClose();
             GachaGuideContainer.SetActive(false);
-        }
-
-        public void OnShowPatternButtonClick()
-        {
-            SoundManager.PlayButtonGeneral();
-            PatternContainer.SetActive(true);
         }
 
         public void OnClosePatternContainerClick()

@@ -2,9 +2,5 @@ namespace QUARENEX.Views
 {
     public class ToolPanelView : BasePanelView
     {
-        public void Init()
-        {
-            RefreshLanguage();
-        }
     }
 }

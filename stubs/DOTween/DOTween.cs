@@ -6,31 +6,22 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public delegate void TweenCallback();
+    public enum Ease { Linear, InQuad, OutQuad, InBack, OutBack, InOutBack }
 
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InBack, OutBack, InOutBack }
-
-    public class Tween
+    public class Tweener
     {
         internal UnityEngine.Object target;
         internal double start;
-        internal float delay, duration, overshoot;
-        internal Ease ease;
-        internal bool isIndependentUpdate;
-        internal Action finish;
-        internal TweenCallback onComplete;
-    }
-
-    public class Tweener : Tween
-    {
+        internal float delay, duration;
+        internal Action finish, onComplete;
         internal Action<bool> from;
     }
 
     public static class DOTween
     {
-        private static readonly List<Tween> _tweens = new List<Tween>();
+        private static readonly List<Tweener> _tweens = new List<Tweener>();
 
-        internal static Tweener To<T>(UnityEngine.Object target, Func<T> get, Action<T> set, T end, float duration, Func<T, T, T> add)
+        internal static Tweener To<T>(UnityEngine.Object target, Func<T> get, Action<T> set, T end, float duration, Func<T, T, T> add = null)
         {
             var t = new Tweener { target = target, start = Engine.Now, duration = duration };
             t.finish = () => set(end);
@@ -66,77 +57,65 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         /// <summary>Sets the target to the given value (or current + value) at once; the tween then ends at the original value.</summary>
-        public static T From<T>(this T t, bool isRelative) where T : Tweener
+        public static Tweener From(this Tweener t, bool isRelative)
         {
             t.from(isRelative);
             return t;
         }
 
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
+        public static Tweener OnComplete(this Tweener t, Action action)
         {
             t.onComplete = action;
             return t;
         }
 
-        public static T SetDelay<T>(this T t, float delay) where T : Tween
+        public static Tweener SetDelay(this Tweener t, float delay)
         {
             t.delay = delay;
             return t;
         }
 
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween => t.SetEase(ease, 1.70158f);
+        /// <summary>Only the end value is kept, so the curve and the update mode change nothing.</summary>
+        public static Tweener SetEase(this Tweener t, Ease ease, float overshoot = 0) => t;
 
-        public static T SetEase<T>(this T t, Ease ease, float overshoot) where T : Tween
-        {
-            t.ease = ease;
-            t.overshoot = overshoot;
-            return t;
-        }
-
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
-        {
-            t.isIndependentUpdate = isIndependentUpdate;
-            return t;
-        }
+        public static Tweener SetUpdate(this Tweener t, bool isIndependentUpdate) => t;
     }
 
     public static class DOTweenModuleUI
     {
         public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration, bool snapping = false) =>
-            DOTween.To(target, () => target.anchoredPosition.x, x => target.anchoredPosition = new Vector2(x, target.anchoredPosition.y), endValue, duration, Add);
+            DOTween.To(target, () => target.anchoredPosition.x, x => target.anchoredPosition = new Vector2(x, target.anchoredPosition.y), endValue, duration, (a, b) => a + b);
 
         public static Tweener DOColor(this Graphic target, Color endValue, float duration) =>
-            DOTween.To(target, () => target.color, c => target.color = c, endValue, duration, (a, b) => a + b);
+            DOTween.To(target, () => target.color, c => target.color = c, endValue, duration);
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration) =>
-            DOTween.To(target, () => target.alpha, a => target.alpha = a, endValue, duration, Add);
+            DOTween.To(target, () => target.alpha, a => target.alpha = a, endValue, duration);
 
         public static Tweener DOFade(this Graphic target, float endValue, float duration) =>
-            DOTween.To(target, () => target.color.a, a => target.color = new Color(target.color.r, target.color.g, target.color.b, a), endValue, duration, Add);
+            DOTween.To(target, () => target.color.a, a => target.color = new Color(target.color.r, target.color.g, target.color.b, a), endValue, duration);
 
-        public static Tweener DOText(this Text target, string endValue, float duration, bool richTextEnabled = true) =>
-            DOTween.To(target, () => target.text, s => target.text = s, endValue, duration, (a, b) => a + b);
-
-        internal static float Add(float a, float b) => a + b;
+        public static Tweener DOText(this Text target, string endValue, float duration) =>
+            DOTween.To(target, () => target.text, s => target.text = s, endValue, duration);
     }
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false) =>
-            DOTween.To(target, () => target.localPosition.y, y => target.localPosition = new Vector3(target.localPosition.x, y, target.localPosition.z), endValue, duration, DOTweenModuleUI.Add);
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration) =>
+            DOTween.To(target, () => target.localPosition.y, y => target.localPosition = new Vector3(target.localPosition.x, y, target.localPosition.z), endValue, duration);
 
-        public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false) =>
-            DOTween.To(target, () => target.position.x, x => target.position = new Vector3(x, target.position.y, target.position.z), endValue, duration, DOTweenModuleUI.Add);
+        public static Tweener DOMoveX(this Transform target, float endValue, float duration) =>
+            DOTween.To(target, () => target.position.x, x => target.position = new Vector3(x, target.position.y, target.position.z), endValue, duration);
 
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false) =>
-            DOTween.To(target, () => target.position.y, y => target.position = new Vector3(target.position.x, y, target.position.z), endValue, duration, DOTweenModuleUI.Add);
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration) =>
+            DOTween.To(target, () => target.position.y, y => target.position = new Vector3(target.position.x, y, target.position.z), endValue, duration);
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
-            DOTween.To(target, () => target.localScale, s => target.localScale = s, endValue, duration, (a, b) => a + b);
+            DOTween.To(target, () => target.localScale, s => target.localScale = s, endValue, duration);
 
         public static Tweener DOScale(this Transform target, float endValue, float duration) => target.DOScale(new Vector3(endValue, endValue, endValue), duration);
 
         public static Tweener DOScaleX(this Transform target, float endValue, float duration) =>
-            DOTween.To(target, () => target.localScale.x, x => target.localScale = new Vector3(x, target.localScale.y, target.localScale.z), endValue, duration, DOTweenModuleUI.Add);
+            DOTween.To(target, () => target.localScale.x, x => target.localScale = new Vector3(x, target.localScale.y, target.localScale.z), endValue, duration);
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for Google Play Games sign-in: the player is never signed in.
 using System;
-using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames
 {
@@ -8,11 +7,11 @@ namespace GooglePlayGames
     {
         public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
 
-        public ILocalUser localUser { get; } = new LocalUser();
+        public LocalUser localUser { get; } = new LocalUser();
 
         public void Authenticate(Action<bool> callback, bool silent) => callback(false);
 
-        class LocalUser : ILocalUser
+        public class LocalUser
         {
             public bool authenticated => false;
         }

@@ -23,7 +23,5 @@ namespace Melsatra
             instance = found ? (T)value : default;
             return found;
         }
-
-        public static void Clear() => _services.Clear();
     }
 }

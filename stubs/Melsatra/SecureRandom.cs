@@ -14,7 +14,5 @@ namespace Melsatra
 
         /// <summary>max is exclusive.</summary>
         public static int Range(int min, int max) => _random.Next(min, max);
-
-        public static float Range(float min, float max) => min + (max - min) * value;
     }
 }

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// Host API. A frame (Step) runs: Start of new behaviours, FixedUpdate once per elapsed fixed step,
-    /// Update, due Invoke calls, coroutines, LateUpdate, then tweens. Exceptions thrown by engine-called
+    /// Update, due Invoke calls, coroutines, then tweens. Exceptions thrown by engine-called
     /// code are caught and logged ("Exception: ...") like Unity does.
     /// </summary>
     public static class Engine
@@ -23,28 +23,21 @@ namespace UnityEngine
         internal const double Eps = 1e-4;
         private static double _fixedTime;
         private static int _frame;
-        private static bool _stepping;
-        private static string _pendingScene;
         private static readonly List<Type> _wiring = new List<Type>();
-        private static readonly List<Component> _waking = new List<Component>();
-        private static readonly string[] FrameMessages = { "Start", "FixedUpdate", "Update", "LateUpdate" };
-
-        /// <summary>The engine clock in seconds (Time.time).</summary>
-        public static float Time => (float)Now;
+        private static readonly string[] FrameMessages = { "Start", "FixedUpdate", "Update" };
 
         public static void Step(float deltaTime)
         {
-            _stepping = true;
             _frame++;
             Now += deltaTime;
             UnityEngine.Time.deltaTime = deltaTime;
             Input.BeginFrame();
             var scripts = Scripts.ToArray();
             foreach (var b in scripts)
-                if (!b.started && b.awoken && b.isActiveAndEnabled)
+                if (!b.started && b.isActiveAndEnabled)
                 {
                     b.started = true;
-                    if (Send(b, "Start") is IEnumerator routine) b.StartCoroutine(routine);
+                    Send(b, "Start");
                 }
             for (_fixedTime += deltaTime; _fixedTime >= UnityEngine.Time.fixedDeltaTime - Eps; _fixedTime -= UnityEngine.Time.fixedDeltaTime)
                 Call(scripts, "FixedUpdate");
@@ -56,11 +49,7 @@ namespace UnityEngine
             }
             foreach (var c in Coroutines.ToArray())
                 if (!c.done && c.frame < _frame && (c.waitFor == null || c.waitFor.done) && c.resumeAt <= Now + Eps) Advance(c);
-            Call(scripts, "LateUpdate");
             DG.Tweening.DOTween.Update();
-            Input.EndFrame();
-            _stepping = false;
-            if (_pendingScene != null) LoadScene(_pendingScene);
         }
 
         /// <summary>Runs frames of 0.1 s until that many seconds have passed.</summary>
@@ -69,25 +58,20 @@ namespace UnityEngine
             for (double left = seconds; left > Eps; left -= 0.1) Step((float)Math.Min(0.1, left));
         }
 
-        /// <summary>Destroys every object and clears the clock, input, logs, opened links, sounds and the loaded PlayerPrefs.</summary>
+        /// <summary>Destroys every object and clears the clock, input, logs, opened links and the loaded PlayerPrefs.</summary>
         public static void Reset()
         {
             DestroyAll();
             Now = _fixedTime = 0;
             _frame = 0;
-            _pendingScene = null;
             Input.Clear();
             Debug.Logs.Clear();
             Application.OpenedUrls.Clear();
-            Application.QuitRequested = false;
-            AudioSource.PlayedSounds.Clear();
             PlayerPrefs.Unload();
         }
 
-        internal static void LoadScene(string sceneName)
+        internal static void LoadScene()
         {
-            _pendingScene = _stepping ? sceneName : null;
-            if (_pendingScene != null) return;
             DestroyAll();
             SceneManagement.SceneManager.SceneBuilder?.Invoke();
         }
@@ -95,7 +79,7 @@ namespace UnityEngine
         private static void DestroyAll()
         {
             foreach (var g in Objects.ToArray())
-                if (!g.destroyed && g.transform._parent is null) Kill(g, g.activeInHierarchy);
+                if (!g.destroyed && g.transform._parent is null) Kill(g);
             Objects.Clear();
             Scripts.Clear();
             Coroutines.Clear();
@@ -122,11 +106,10 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the parameterless method of that name (any access) on a MonoBehaviour, as Unity's messages do.</summary>
-        internal static object Send(Component c, string name)
+        internal static void Send(Component c, string name)
         {
-            if (!(c is MonoBehaviour)) return null;
-            try { return Find(c.GetType(), name)?.Invoke(c, null); }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
+            try { Find(c.GetType(), name)?.Invoke(c, null); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
         internal static void Broadcast(string name)
@@ -136,71 +119,27 @@ namespace UnityEngine
 
         private static bool HasFrameMessages(Component c) => c is MonoBehaviour && FrameMessages.Any(n => Find(c.GetType(), n) != null);
 
-        private static void Awaken(Component c)
+        /// <summary>Ends the coroutines whose behaviour is destroyed or no longer active, as Unity does.</summary>
+        internal static void StopInactive()
         {
-            c.awoken = true;
-            Send(c, "Awake");
-            if (c is Behaviour b && b.isActiveAndEnabled) Send(b, "OnEnable");
+            foreach (var c in Coroutines.Where(x => !x.owner.go.activeInHierarchy).ToList()) End(c);
         }
 
-        internal static void ActivationChanged(GameObject g, bool was)
+        internal static void Destroy(GameObject g)
         {
-            bool now = g.activeInHierarchy;
-            if (!was && now) Activate(g);
-            else if (was && !now) Deactivate(g);
-        }
-
-        private static void Activate(GameObject g)
-        {
-            foreach (var c in g.components.ToArray())
-                if (!c.awoken) { if (_wiring.Count == 0) Awaken(c); }
-                else if (c is Behaviour b && b.enabled) Send(b, "OnEnable");
-            foreach (var t in g.transform.children.ToArray())
-                if (t.gameObject.activeSelf) Activate(t.gameObject);
-        }
-
-        private static void Deactivate(GameObject g)
-        {
-            foreach (var c in g.components.ToArray())
-            {
-                if (c is Behaviour b && b.awoken && b.enabled) Send(b, "OnDisable");
-                if (c is MonoBehaviour m) StopCoroutines(m);
-            }
-            foreach (var t in g.transform.children.ToArray())
-                if (t.gameObject.activeSelf) Deactivate(t.gameObject);
-        }
-
-        internal static void Destroy(Object obj)
-        {
-            if (obj is null || obj.destroyed) return;
-            if (obj is GameObject g)
-            {
-                Kill(g, g.activeInHierarchy);
-                g.transform._parent?.children.Remove(g.transform);
-                Objects.RemoveAll(x => x.destroyed);
-            }
-            else if (obj is Component c && !(c is Transform))
-            {
-                c.go.components.Remove(c);
-                KillComponent(c, c.go.activeInHierarchy);
-            }
-            else obj.destroyed = true;
+            if (g is null || g.destroyed) return;
+            Kill(g);
+            g.transform._parent?.children.Remove(g.transform);
+            Objects.RemoveAll(x => x.destroyed);
             Scripts.RemoveAll(x => x.destroyed);
+            StopInactive();
         }
 
-        private static void Kill(GameObject g, bool active)
+        private static void Kill(GameObject g)
         {
-            foreach (var t in g.transform.children.ToArray()) Kill(t.gameObject, active && t.gameObject.activeSelf);
-            foreach (var c in g.components.ToArray()) KillComponent(c, active);
+            foreach (var t in g.transform.children) Kill(t.gameObject);
+            foreach (var c in g.components) c.destroyed = true;
             g.destroyed = true;
-        }
-
-        private static void KillComponent(Component c, bool active)
-        {
-            if (c is Behaviour b && active && b.awoken && b.enabled) Send(b, "OnDisable");
-            if (c.awoken) Send(c, "OnDestroy");
-            c.destroyed = true;
-            if (c is MonoBehaviour m) StopCoroutines(m);
         }
 
         #endregion
@@ -214,7 +153,7 @@ namespace UnityEngine
             c.resumeAt = 0;
             while (!c.done)
             {
-                if (c.owner.destroyed || !c.owner.go.activeInHierarchy) { End(c); return; }
+                if (!c.owner.go.activeInHierarchy) { End(c); return; }
                 var top = c.stack.Peek();
                 bool more;
                 try { more = top.MoveNext(); }
@@ -230,7 +169,6 @@ namespace UnityEngine
                 switch (top.Current)
                 {
                     case IEnumerator nested: c.stack.Push(nested); continue;
-                    case WaitForSeconds w: c.resumeAt = Now + w.seconds; return;
                     case WaitForSecondsRealtime w: c.resumeAt = Now + w.seconds; return;
                     case Coroutine other: c.waitFor = other; return;
                     default: return;
@@ -244,19 +182,12 @@ namespace UnityEngine
             Coroutines.Remove(c);
         }
 
-        internal static void StopCoroutines(MonoBehaviour m)
-        {
-            foreach (var c in Coroutines.Where(x => x.owner == (object)m).ToList()) End(c);
-        }
-
         #endregion
 
         #region Scene wiring and cloning
 
         private static readonly Dictionary<Type, FieldInfo[]> _sceneFields = new Dictionary<Type, FieldInfo[]>();
         private static readonly Dictionary<Type, FieldInfo[]> _cloneFields = new Dictionary<Type, FieldInfo[]>();
-
-        private static bool Serialized(FieldInfo f) => !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
 
         private static FieldInfo[] Fields(Type type, Dictionary<Type, FieldInfo[]> cache, Func<FieldInfo, bool> keep)
         {
@@ -267,35 +198,24 @@ namespace UnityEngine
             return cache[type] = list.ToArray();
         }
 
-        /// <summary>
-        /// Called by AddComponent. Wires the scene fields, then (once the outermost wiring is done) wakes
-        /// every component it made, parents first, when its object is active.
-        /// </summary>
+        /// <summary>Called by AddComponent: wires the scene fields.</summary>
         internal static void Added(Component c)
         {
             if (HasFrameMessages(c)) Scripts.Add((MonoBehaviour)c);
-            _waking.Add(c);
-            if (_wiring.Count < 6)
-            {
-                _wiring.Add(c.GetType());
-                Wire(c);
-                _wiring.RemoveAt(_wiring.Count - 1);
-            }
-            if (_wiring.Count > 0) return;
-            var waking = _waking.ToArray();
-            _waking.Clear();
-            foreach (var x in waking)
-                if (!x.destroyed && !x.awoken && x.go.activeInHierarchy) Awaken(x);
+            if (_wiring.Count >= 6) return;
+            _wiring.Add(c.GetType());
+            Wire(c);
+            _wiring.RemoveAt(_wiring.Count - 1);
         }
 
         /// <summary>
-        /// Fills each empty public or [SerializeField] field of GameObject / Component type with a new blank
+        /// Fills each empty public field of GameObject / Component type with a new blank
         /// child object (a GameObject inactive, a component active), and each empty List of them with 16.
         /// A field whose type is already being wired up the chain stays null.
         /// </summary>
         private static void Wire(Component c)
         {
-            foreach (var f in Fields(c.GetType(), _sceneFields, Serialized))
+            foreach (var f in Fields(c.GetType(), _sceneFields, f => f.IsPublic))
             {
                 var ft = f.FieldType;
                 if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
@@ -318,7 +238,7 @@ namespace UnityEngine
             var g = new GameObject(name);
             g.transform.SetParent(owner.transform, false);
             if (t == typeof(GameObject)) { g.SetActive(false); return g; }
-            return typeof(Transform).IsAssignableFrom(t) ? g.transform : g.AddComponent(t);
+            return g.AddComponent(t);
         }
 
         /// <summary>
@@ -326,14 +246,13 @@ namespace UnityEngine
         /// serialized fields copied (private fields start from their initializers), with references into the
         /// copied tree pointing to the copies.
         /// </summary>
-        internal static Object Clone(Object original, Transform parent)
+        internal static GameObject Clone(GameObject root, Transform parent)
         {
-            var root = original as GameObject ?? ((Component)original).go;
             var map = new Dictionary<Object, Object>();
             var order = new List<Object>();
             Shell(root, map, order);
             foreach (var pair in map)
-                foreach (var f in Fields(pair.Key.GetType(), _cloneFields, x => x.DeclaringType.Assembly == typeof(Object).Assembly || Serialized(x)))
+                foreach (var f in Fields(pair.Key.GetType(), _cloneFields, x => x.IsPublic || x.DeclaringType.Assembly == typeof(Object).Assembly))
                     f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map));
             var clone = (GameObject)map[root];
             clone.name = root.name + "(Clone)";
@@ -344,12 +263,10 @@ namespace UnityEngine
                 else
                 {
                     var c = (Component)o;
-                    c.awoken = c.started = false;
+                    c.started = false;
                     if (HasFrameMessages(c)) Scripts.Add((MonoBehaviour)c);
                 }
-            foreach (var c in order.OfType<Component>().ToList())
-                if (!c.destroyed && !c.awoken && c.go.activeInHierarchy) Awaken(c);
-            return map[original];
+            return clone;
         }
 
         private static void Shell(GameObject g, Dictionary<Object, Object> map, List<Object> order)
@@ -370,12 +287,6 @@ namespace UnityEngine
         private static object Remap(object v, Dictionary<Object, Object> map)
         {
             if (v is Object o) return map.TryGetValue(o, out var copy) ? copy : o;
-            if (v is Array a)
-            {
-                var n = (Array)a.Clone();
-                for (int i = 0; i < n.Length; i++) n.SetValue(Remap(a.GetValue(i), map), i);
-                return n;
-            }
             if (v is IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
             {
                 var n = (IList)Activator.CreateInstance(v.GetType());
@@ -390,13 +301,11 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time => Engine.Time;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime => deltaTime;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime => 0.02f;
     }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
@@ -414,8 +323,6 @@ namespace UnityEngine
             _pressed = new HashSet<KeyCode>();
         }
 
-        internal static void EndFrame() => _down.Clear();
-
         internal static void Clear()
         {
             _pressed.Clear();
@@ -431,7 +338,7 @@ namespace UnityEngine.SceneManagement
         /// <summary>Builds the scene's objects; set by the scene stand-in.</summary>
         public static Action SceneBuilder;
 
-        /// <summary>Destroys every object and calls SceneBuilder: at once between frames, at the end of the frame during one.</summary>
-        public static void LoadScene(string sceneName) => Engine.LoadScene(sceneName);
+        /// <summary>Destroys every object and calls SceneBuilder (the game loads scenes only from button handlers, between frames).</summary>
+        public static void LoadScene(string sceneName) => Engine.LoadScene();
     }
 }

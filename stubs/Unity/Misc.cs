@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
@@ -31,8 +30,7 @@ namespace UnityEngine
 
     public struct Rect
     {
-        public float x, y, width, height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public float width, height;
     }
 
     public struct Color
@@ -41,7 +39,6 @@ namespace UnityEngine
         public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color red => new Color(1, 0, 0);
         public static Color white => new Color(1, 1, 1);
-        public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
     }
 
     public struct Color32
@@ -51,15 +48,14 @@ namespace UnityEngine
         public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
     }
 
-    public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Korean = 23, Portuguese = 28, Russian = 30, Spanish = 34, Thai = 36, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
+    public enum SystemLanguage { English = 10, French = 14, Japanese = 22, Korean = 23, Thai = 36, ChineseSimplified = 40, ChineseTraditional = 41 }
 
-    public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
+    public enum TouchScreenKeyboardType { NamePhonePad = 6 }
 
-    /// <summary>Keeps every logged line in Logs; prints them when Echo is on or in a development build.</summary>
+    /// <summary>Keeps every logged line in Logs; prints them in a development build.</summary>
     public static class Debug
     {
         public static List<string> Logs { get; } = new List<string>();
-        public static bool Echo { get; set; }
         public static bool isDebugBuild { get; set; }
 
         public static void Log(object message) => Write(message?.ToString() ?? "Null");
@@ -70,7 +66,7 @@ namespace UnityEngine
         private static void Write(string line)
         {
             Logs.Add(line);
-            if (Echo || isDebugBuild) Console.WriteLine(line);
+            if (isDebugBuild) Console.WriteLine(line);
         }
     }
 
@@ -90,14 +86,8 @@ namespace UnityEngine
             Debug.Log("OpenURL: " + url);
         }
 
-        /// <summary>Set by Quit, which also sends OnApplicationQuit to every behaviour; the host stops on it.</summary>
-        public static bool QuitRequested { get; internal set; }
-
-        public static void Quit()
-        {
-            QuitRequested = true;
-            Engine.Broadcast("OnApplicationQuit");
-        }
+        /// <summary>Sends OnApplicationQuit to every behaviour.</summary>
+        public static void Quit() => Engine.Broadcast("OnApplicationQuit");
     }
 
     public static class SystemInfo
@@ -116,13 +106,8 @@ namespace UnityEngine
 
     public static class Resources
     {
-        /// <summary>A blank asset named after the last part of the path.</summary>
-        public static T Load<T>(string path) where T : Object
-        {
-            var asset = (T)Activator.CreateInstance(typeof(T));
-            asset.name = path.Split('/').Last();
-            return asset;
-        }
+        /// <summary>A blank asset carrying that name.</summary>
+        public static T Load<T>(string path) where T : Object, new() => new T { name = path };
     }
 
     public class AudioClip : Object { }
@@ -135,13 +120,8 @@ namespace UnityEngine
         /// <summary>Clip name of the last looping source played, while it plays; else null.</summary>
         public static string CurrentMusic => _music != null && _music.isPlaying ? _music.clip?.name : null;
 
-        /// <summary>Names of the clips played once (non-looping Play and PlayOneShot), in order.</summary>
-        public static List<string> PlayedSounds { get; } = new List<string>();
-
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
-        public float volume { get; set; } = 1;
-        public bool mute { get; set; }
 
         /// <summary>A clip played once ends at once (blank clips have no length).</summary>
         public bool isPlaying => _playing && !_paused && loop && isActiveAndEnabled;
@@ -151,11 +131,8 @@ namespace UnityEngine
             _playing = clip != null;
             _paused = false;
             if (loop) _music = this;
-            else if (clip != null) PlayedSounds.Add(clip.name);
         }
 
-        public void PlayOneShot(AudioClip clip) => PlayedSounds.Add(clip.name);
-        public void Stop() => _playing = false;
         public void Pause() => _paused = true;
         public void UnPause() => _paused = false;
     }
@@ -164,12 +141,4 @@ namespace UnityEngine
 namespace UnityEngine.Audio
 {
     public class AudioMixer : Object { }
-}
-
-namespace UnityEngine.SocialPlatforms
-{
-    public interface ILocalUser
-    {
-        bool authenticated { get; }
-    }
 }

@@ -20,20 +20,15 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
 
         /// <summary>Copies the original's whole object (components, children), keeps local position under parent.</summary>
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent);
+        public static GameObject Instantiate(GameObject original, Transform parent) => Engine.Clone(original, parent);
 
-        public static void Destroy(Object obj) => Engine.Destroy(obj);
-
-        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object =>
-            Engine.Objects.Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+        public static void Destroy(GameObject obj) => Engine.Destroy(obj);
     }
 
     public class GameObject : Object
     {
         internal List<Component> components = new List<Component>();
         private bool _activeSelf = true;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -47,19 +42,16 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public GameObject gameObject => this;
         public bool activeSelf => _activeSelf;
-        public bool activeInHierarchy => _activeSelf && !destroyed && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => _activeSelf && !destroyed && (transform._parent is null || transform._parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
         {
             if (_activeSelf == value || destroyed) return;
-            bool was = activeInHierarchy;
             _activeSelf = value;
-            Engine.ActivationChanged(this, was);
+            Engine.StopInactive();
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(includeInactive).SelectMany(g => g.components.OfType<T>()).ToArray();
 
@@ -73,7 +65,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        /// <summary>Adds the component, wires its scene fields (see Engine.Wire), then wakes it when the object is active.</summary>
+        /// <summary>Adds the component and wires its scene fields (see Engine.Wire).</summary>
         public Component AddComponent(Type type)
         {
             if (typeof(Transform).IsAssignableFrom(type)) return transform;
@@ -95,27 +87,16 @@ namespace UnityEngine
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
+        public T GetComponentInChildren<T>() => go.GetComponentsInChildren<T>().FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-        internal bool awoken, started;
+        internal bool started;
     }
 
     public class Behaviour : Component
     {
-        private bool _enabled = true;
+        public bool enabled { get; set; } = true;
 
-        public bool enabled
-        {
-            get => _enabled;
-            set
-            {
-                if (_enabled == value) return;
-                _enabled = value;
-                if (awoken && !destroyed && go.activeInHierarchy) Engine.Send(this, value ? "OnEnable" : "OnDisable");
-            }
-        }
-
-        public bool isActiveAndEnabled => _enabled && !destroyed && go.activeInHierarchy;
+        public bool isActiveAndEnabled => enabled && !destroyed && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -139,7 +120,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => Engine.Invokes.Add((this, methodName, Engine.Now + time));
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform _parent;
         internal List<Transform> children = new List<Transform>();
@@ -154,22 +135,14 @@ namespace UnityEngine
             set => localPosition = _parent is null ? value : value - _parent.position;
         }
 
-        public Transform parent { get => _parent; set => SetParent(value); }
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-
-        public void SetParent(Transform parent) => SetParent(parent, true);
-
-        public void SetParent(Transform parent, bool worldPositionStays)
+        public void SetParent(Transform parent, bool worldPositionStays = true)
         {
-            bool was = go.activeInHierarchy;
             var world = position;
             _parent?.children.Remove(this);
             _parent = parent;
             parent?.children.Add(this);
             if (worldPositionStays) position = world;
-            Engine.ActivationChanged(go, was);
+            Engine.StopInactive();
         }
     }
 
@@ -183,7 +156,6 @@ namespace UnityEngine
 
         public Vector2 offsetMin { get; set; }
         public Vector2 offsetMax { get; set; }
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
         public Vector2 sizeDelta
         {
@@ -191,15 +163,13 @@ namespace UnityEngine
             set
             {
                 var d = value - sizeDelta;
-                offsetMin -= new Vector2(d.x * pivot.x, d.y * pivot.y);
-                offsetMax += new Vector2(d.x * (1 - pivot.x), d.y * (1 - pivot.y));
+                offsetMin -= new Vector2(d.x / 2, d.y / 2);
+                offsetMax += new Vector2(d.x / 2, d.y / 2);
             }
         }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -209,32 +179,16 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSeconds(float seconds) => this.seconds = seconds;
-    }
-
-    public sealed class WaitForSecondsRealtime : YieldInstruction
+    public sealed class WaitForSecondsRealtime
     {
         internal float seconds;
         public WaitForSecondsRealtime(float time) => seconds = time;
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) => this.header = header;
+        public HeaderAttribute(string header) { }
     }
 
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class SpaceAttribute : Attribute
-    {
-        public readonly float height;
-        public SpaceAttribute(float height = 8) => this.height = height;
-    }
+    public sealed class SpaceAttribute : Attribute { }
 }

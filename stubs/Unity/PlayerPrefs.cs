@@ -2,7 +2,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -20,9 +19,7 @@ namespace UnityEngine
             {
                 if (_data != null && _path == FilePath) return _data;
                 _path = FilePath;
-                _data = new Dictionary<string, string>();
-                if (File.Exists(_path))
-                    foreach (var line in File.ReadAllLines(_path)) Parse(line);
+                _data = File.Exists(_path) ? File.ReadAllLines(_path).Select(l => l.Split('=', 2)).ToDictionary(x => x[0], x => x[1]) : new Dictionary<string, string>();
                 return _data;
             }
         }
@@ -47,33 +44,9 @@ namespace UnityEngine
         {
             var data = Data;
             Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllLines(_path, data.Select(p => Escape(p.Key) + "=" + Escape(p.Value)));
+            File.WriteAllLines(_path, data.Select(p => p.Key + "=" + p.Value));
         }
 
         internal static void Unload() => _data = null;
-
-        private static string Escape(string s) => s.Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\r", "\\r").Replace("=", "\\=");
-
-        private static void Parse(string line)
-        {
-            var sb = new StringBuilder();
-            string key = null;
-            for (int i = 0; i < line.Length; i++)
-            {
-                char c = line[i];
-                if (c == '\\' && i + 1 < line.Length)
-                {
-                    c = line[++i];
-                    sb.Append(c == 'n' ? '\n' : c == 'r' ? '\r' : c);
-                }
-                else if (c == '=' && key == null)
-                {
-                    key = sb.ToString();
-                    sb.Clear();
-                }
-                else sb.Append(c);
-            }
-            if (key != null) _data[key] = sb.ToString();
-        }
     }
 }

@@ -5,8 +5,8 @@ namespace UnityEngine
 {
     public class Sprite : Object
     {
-        public Vector2 pivot { get; set; }
-        public Rect rect { get; set; }
+        public Vector2 pivot { get; }
+        public Rect rect { get; }
     }
 
     public class CanvasGroup : Behaviour
@@ -14,7 +14,7 @@ namespace UnityEngine
         public float alpha { get; set; } = 1;
     }
 
-    public class Canvas : Behaviour
+    public static class Canvas
     {
         /// <summary>Layout is computed when read (see TextGenerator), so there is nothing left to update.</summary>
         public static void ForceUpdateCanvases() { }
@@ -22,17 +22,10 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        private static Camera _main;
+        /// <summary>Width over height of a 1080x1920 phone.</summary>
+        public float aspect => 1080f / 1920f;
 
-        public Camera()
-        {
-            if (_main == null) _main = this;
-        }
-
-        /// <summary>Width over height; a 1080x1920 phone by default.</summary>
-        public float aspect { get; set; } = 1080f / 1920f;
-
-        public static Camera main => _main != null ? _main : new GameObject("Main Camera").AddComponent<Camera>();
+        public static Camera main { get; } = new Camera();
     }
 
     public struct UILineInfo
@@ -43,7 +36,7 @@ namespace UnityEngine
     /// <summary>Lays text out in lines of at most CharactersPerLine characters, breaking at spaces and at '\n'.</summary>
     public class TextGenerator
     {
-        public static int CharactersPerLine { get; set; } = 30;
+        public const int CharactersPerLine = 30;
 
         public IList<UILineInfo> lines { get; } = new List<UILineInfo>();
 
@@ -103,20 +96,11 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
-    public class BaseEventData { }
-
     public class EventSystem : MonoBehaviour
     {
-        private static EventSystem _current;
+        public static EventSystem current { get; } = new EventSystem();
 
-        public static EventSystem current
-        {
-            get => _current != null ? _current : _current = new GameObject("EventSystem").AddComponent<EventSystem>();
-            set => _current = value;
-        }
-
-        public GameObject currentSelectedGameObject { get; private set; }
-
-        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer) => currentSelectedGameObject = selected;
+        /// <summary>Nothing reads the selection: nothing is drawn and no keyboard opens.</summary>
+        public void SetSelectedGameObject(GameObject selected, object pointer) { }
     }
 }

@@ -182,6 +182,9 @@ namespace QUARENEX.Tests
                 game.User.UpdateTimers();
                 Assert.Equal(3, gacha.Energy);
                 Assert.Equal(0, gacha.EnergyRefreshRemainTime);
+                game.User.AssignUserCustomization(game.User.GetUserCustomization(1801));
+                game.User.UpdateTimers();
+                Assert.Equal((4, 900), (gacha.MaxEnergy, gacha.EnergyRefreshRemainTime));
             }
         }
 
