@@ -9,11 +9,11 @@ INSERT INTO GeneralConfig (ConfigName,ConfigValue) VALUES ('ShopBuyRefreshTime',
 INSERT INTO GeneralConfig (ConfigName,ConfigValue) VALUES ('VideoRetryRecoverTime',1800);
 INSERT INTO GeneralConfig (ConfigName,ConfigValue) VALUES ('StarterPackCooldownTime',86400);
 -- Diner levels and storage levels (the cost of a storage level is paid to reach it)
-INSERT INTO DinerLevel (Level,NormalGachaEnergy,RewardGroup) VALUES (1,3,0);
-INSERT INTO DinerLevel (Level,NormalGachaEnergy,RewardGroup) VALUES (2,3,51);
-INSERT INTO DinerLevel (Level,NormalGachaEnergy,RewardGroup) VALUES (3,4,52);
-INSERT INTO DinerLevel (Level,NormalGachaEnergy,RewardGroup) VALUES (4,4,53);
-INSERT INTO DinerLevel (Level,NormalGachaEnergy,RewardGroup) VALUES (5,5,54);
+INSERT INTO DinerLevel (Level,NormalGachaEnergy) VALUES (1,3);
+INSERT INTO DinerLevel (Level,NormalGachaEnergy) VALUES (2,3);
+INSERT INTO DinerLevel (Level,NormalGachaEnergy) VALUES (3,4);
+INSERT INTO DinerLevel (Level,NormalGachaEnergy) VALUES (4,4);
+INSERT INTO DinerLevel (Level,NormalGachaEnergy) VALUES (5,5);
 INSERT INTO InventoryLevel (Level,Count,UpgradeCurrencyType,UpgradeCurrencyAmount) VALUES (1,50,'Coin',0);
 INSERT INTO InventoryLevel (Level,Count,UpgradeCurrencyType,UpgradeCurrencyAmount) VALUES (2,80,'Coin',1000);
 INSERT INTO InventoryLevel (Level,Count,UpgradeCurrencyType,UpgradeCurrencyAmount) VALUES (3,120,'Coin',3000);
@@ -132,7 +132,7 @@ INSERT INTO Buff (BuffId,Amount,Icon,BigIcon) VALUES (1,2,'buff_1','buff_1_big')
 INSERT INTO Buff (BuffId,Amount,Icon,BigIcon) VALUES (2,2,'buff_2','buff_2_big');
 INSERT INTO Buff (BuffId,Amount,Icon,BigIcon) VALUES (3,2,'buff_3','buff_3_big');
 INSERT INTO Booster (BoosterId,RewardGroup) VALUES (1,71);
--- Rewards by group: 1-7 daily bonus, 11-13 gem packs, 21-22 starter packs, 31-33 event packs, 41-43 event rewards, 51-54 diner levels, 61-63 invites, 71 booster, 81 food quiz, 91-93 achievements
+-- Rewards by group: 1-7 daily bonus, 11-13 gem packs, 21-22 starter packs, 31-33 event packs, 41-43 event rewards, 71 booster
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (1,'Coin',0,200);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (2,'Ingredient',101,5);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (3,'Gem',0,5);
@@ -163,19 +163,7 @@ INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUE
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (41,'Coin',0,500);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (42,'Gem',0,20);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (43,'Customization',1704,1);
-INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (51,'Coin',0,1000);
-INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (52,'Gem',0,10);
-INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (53,'Coin',0,3000);
-INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (53,'Gem',0,10);
-INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (54,'Gem',0,30);
-INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (61,'Gem',0,10);
-INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (62,'Gem',0,30);
-INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (63,'Customization',105,1);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (71,'Buff',1,3600);
-INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (81,'Coin',0,300);
-INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (91,'Gem',0,5);
-INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (92,'Gem',0,10);
-INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (93,'Gem',0,20);
 INSERT INTO DailyBonus (Day,RewardGroup) VALUES (1,1);
 INSERT INTO DailyBonus (Day,RewardGroup) VALUES (2,2);
 INSERT INTO DailyBonus (Day,RewardGroup) VALUES (3,3);
@@ -397,14 +385,14 @@ INSERT INTO Npc (NpcId,UnlockDinerLevel) VALUES (1,1);
 INSERT INTO Npc (NpcId,UnlockDinerLevel) VALUES (2,1);
 INSERT INTO Npc (NpcId,UnlockDinerLevel) VALUES (3,2);
 INSERT INTO Npc (NpcId,UnlockDinerLevel) VALUES (4,3);
-INSERT INTO Achievement (AchievementId,AchievementType,Level,RequireAmount,RewardGroup) VALUES (1,'WatchVideo',1,1,91);
-INSERT INTO Achievement (AchievementId,AchievementType,Level,RequireAmount,RewardGroup) VALUES (2,'WatchVideo',2,5,92);
-INSERT INTO Achievement (AchievementId,AchievementType,Level,RequireAmount,RewardGroup) VALUES (3,'WatchVideo',3,20,93);
-INSERT INTO FoodQuizConfig (FoodQuizConfigId,DinerLevel,RewardGroup) VALUES (1,1,81);
-INSERT INTO FoodQuizConfig (FoodQuizConfigId,DinerLevel,RewardGroup) VALUES (2,2,81);
-INSERT INTO FBInviteReward (FBInviteRewardId,RequireCount,RewardGroup) VALUES (1,1,61);
-INSERT INTO FBInviteReward (FBInviteRewardId,RequireCount,RewardGroup) VALUES (2,3,62);
-INSERT INTO FBInviteReward (FBInviteRewardId,RequireCount,RewardGroup) VALUES (3,5,63);
+INSERT INTO Achievement (AchievementId,AchievementType,Level) VALUES (1,'WatchVideo',1);
+INSERT INTO Achievement (AchievementId,AchievementType,Level) VALUES (2,'WatchVideo',2);
+INSERT INTO Achievement (AchievementId,AchievementType,Level) VALUES (3,'WatchVideo',3);
+INSERT INTO FoodQuizConfig (FoodQuizConfigId,DinerLevel) VALUES (1,1);
+INSERT INTO FoodQuizConfig (FoodQuizConfigId,DinerLevel) VALUES (2,2);
+INSERT INTO FBInviteReward (FBInviteRewardId,RequireCount) VALUES (1,1);
+INSERT INTO FBInviteReward (FBInviteRewardId,RequireCount) VALUES (2,3);
+INSERT INTO FBInviteReward (FBInviteRewardId,RequireCount) VALUES (3,5);
 -- Trigger events with their intro scene and texts
 INSERT INTO TriggerEvent (TriggerEventId,StartDinerLevel,EndDinerLevel,TriggerEventType,NpcId,InputType,InputAmount,RewardTriggerCount) VALUES (1,1,5,'Npc',1,'Coin',100,1);
 INSERT INTO TriggerEvent (TriggerEventId,StartDinerLevel,EndDinerLevel,TriggerEventType,NpcId,InputType,InputAmount,RewardTriggerCount) VALUES (2,2,5,'Pet',0,'Video',0,1);

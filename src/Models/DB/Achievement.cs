@@ -8,7 +8,5 @@ namespace QUARENEX.Models.DB
         public int AchievementId { get; set; }
         public string AchievementType { get; set; }
         public int Level { get; set; }
-        public int RequireAmount { get; set; }
-        public int RewardGroup { get; set; }
     }
 }

@@ -7,6 +7,5 @@ namespace QUARENEX.Models.DB
         [PrimaryKey]
         public int Level { get; set; }
         public int NormalGachaEnergy { get; set; }
-        public int RewardGroup { get; set; }
     }
 }

@@ -7,6 +7,5 @@ namespace QUARENEX.Models.DB
         [PrimaryKey]
         public int FBInviteRewardId { get; set; }
         public int RequireCount { get; set; }
-        public int RewardGroup { get; set; }
     }
 }

@@ -7,6 +7,5 @@ namespace QUARENEX.Models.DB
         [PrimaryKey]
         public int FoodQuizConfigId { get; set; }
         public int DinerLevel { get; set; }
-        public int RewardGroup { get; set; }
     }
 }
