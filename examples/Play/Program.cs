@@ -149,7 +149,7 @@ namespace QUARENEX.Play
         public static string Screen()
         {
             List<string> lines = new List<string>();
-            foreach (BaseUIView view in Live<BaseUIView>().Where(x => x is BasePanelView || x is HUDView))
+            foreach (BaseUIView view in Live<BaseUIView>().Where(x => x is BasePanelView || x is HUDView || x is TutorialListView))
             {
                 lines.Add("[" + view.GetType().Name + "]");
                 foreach (Text text in view.GetComponentsInChildren<Text>().Where(x => !string.IsNullOrEmpty(x.text)))
