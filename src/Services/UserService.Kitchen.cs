@@ -262,7 +262,9 @@ namespace QUARENEX.Services
         }
 
         /// <summary>
-        /// Creates a locked row at rating 0 for every recipe the player lacks.
+        /// Creates a row for every recipe the player lacks: a non-event recipe of the diner level
+        /// starts unlocked at rating 1, as a level-up unlocks it (OptionPanelView's level cheat);
+        /// any other starts locked at rating 0.
         /// </summary>
         public void InitUserRecipe()
         {
@@ -270,12 +272,13 @@ namespace QUARENEX.Services
             {
                 if (!UserRecipeDict.ContainsKey(recipe.RecipeId))
                 {
+                    bool unlocked = recipe.UnlockDinerLevel <= UserData.DinerLevel && recipe.EventId == 0;
                     UserRecipe userRecipe = new UserRecipe
                     {
                         RecipeId = recipe.RecipeId,
-                        IsUnlocked = false,
-                        Rating = 0,
-                        FV = 0,
+                        IsUnlocked = unlocked,
+                        Rating = unlocked ? 1 : 0,
+                        FV = unlocked ? GetRecipeRating(1).RequireFV : 0,
                         ShowHint = false,
                     };
                     UpdateUserRecipe(userRecipe);

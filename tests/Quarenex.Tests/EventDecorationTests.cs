@@ -118,7 +118,6 @@ namespace QUARENEX.Tests
                 Assert.True(game.View.ChefChallengeRecipeDetailPanelView.IsShowing());
                 Assert.Equal("Cook a dish of this region", game.View.ChefChallengeRecipeDetailPanelView.ChallengeTypeText.text);
 
-                game.View.OptionPanelView.OnAllRecipeRatingUpButtonClick();
                 game.View.OptionPanelView.OnCompleteEventQuestButtonClick();
                 game.Run();
                 foreach (var tile in tiles)

@@ -84,8 +84,9 @@ namespace QUARENEX.Tests
                 option.OnResetFoodButtonClick();
                 Assert.All(UserIngredientDao.GetAll(), x => Assert.Equal(0, x.Quantity));
 
+                int[] ratings = UserRecipeDao.GetAll().Select(x => x.Rating).ToArray();
                 option.OnAllRecipeRatingUpButtonClick();
-                Assert.All(UserRecipeDao.GetAll(), x => Assert.Equal(game.User.RecipeDict[x.RecipeId].UnlockDinerLevel <= 1 ? 1 : 0, x.Rating));
+                Assert.Equal(ratings.Zip(game.User.RecipeDict.Values, (r, x) => x.UnlockDinerLevel <= 1 ? r + 1 : r), UserRecipeDao.GetAll().Select(x => x.Rating));
                 option.OnUnlockAllToolButtonClick();
                 option.OnUnlockAllCustomizationButtonClick();
                 Assert.All(UserToolDao.GetAll(), x => Assert.Equal(game.User.ToolDict[x.ToolId].UnlockDinerLevel <= 1, x.IsUnlocked));
