@@ -1,5 +1,4 @@
 using System.Linq;
-using QUARENEX.Controllers;
 using QUARENEX.Models;
 using QUARENEX.Views;
 using UnityEngine;
