@@ -140,7 +140,6 @@ INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUE
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (5,'Cash',0,20);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (6,'MagicPowder',0,3);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (7,'Gem',0,20);
-INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (7,'Coin',0,1000);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (11,'Gem',0,20);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (12,'Gem',0,80);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (13,'Gem',0,200);
@@ -152,13 +151,13 @@ INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUE
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (22,'Coin',0,10000);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (22,'Cash',0,100);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (22,'Customization',302,1);
-INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (31,'Buff',2,86400);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (31,'Gem',0,30);
-INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (32,'Tool',8,1);
+INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (31,'Buff',2,86400);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (32,'Gem',0,80);
+INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (32,'Tool',8,1);
+INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (33,'Gem',0,200);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (33,'Customization',1703,1);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (33,'Customization',1802,1);
-INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (33,'Gem',0,200);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (41,'Ingredient',901,5);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (41,'Coin',0,500);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (42,'Gem',0,20);
