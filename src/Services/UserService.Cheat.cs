@@ -161,11 +161,7 @@ namespace QUARENEX.Services
             InitUserChefChallengeRecipe();
             InitUserEventChallengeRecipe();
 
-            foreach (UserShopGacha userShopGacha in UserShopGachaList)
-            {
-                userShopGacha.MaxEnergy = GetShopGachaMaxEnergy(userShopGacha);
-                UserShopGachaDao.Save(userShopGacha);
-            }
+            UpdateShopGachaMaxEnergy();
         }
         #endregion
 

@@ -123,11 +123,7 @@ namespace QUARENEX.Services
             UserCustomizationSpot userCustomizationSpot = GetUserCustomizationSpot(userCustomization.Customization.CustomizationType);
             userCustomizationSpot.CustomizationId = userCustomization.CustomizationId;
             UserCustomizationSpotDao.Save(userCustomizationSpot);
-            foreach (UserShopGacha userShopGacha in UserShopGachaList)
-            {
-                userShopGacha.MaxEnergy = GetShopGachaMaxEnergy(userShopGacha);
-                UserShopGachaDao.Save(userShopGacha);
-            }
+            UpdateShopGachaMaxEnergy();
         }
 
         /// <summary>

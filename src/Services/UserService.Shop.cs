@@ -239,6 +239,19 @@ namespace QUARENEX.Services
             UserShopGachaDao.Save(userShopGacha);
         }
 
+        /// <summary>
+        /// Every gacha's maximum energy again, after what it depends on changed (diner level,
+        /// equipped customization).
+        /// </summary>
+        private void UpdateShopGachaMaxEnergy()
+        {
+            foreach (UserShopGacha userShopGacha in UserShopGachaList)
+            {
+                userShopGacha.MaxEnergy = GetShopGachaMaxEnergy(userShopGacha);
+                UserShopGachaDao.Save(userShopGacha);
+            }
+        }
+
         public void ResetShopGachaEnergy(UserShopGacha userShopGacha)
         {
             userShopGacha.MaxEnergy = GetShopGachaMaxEnergy(userShopGacha);
