@@ -141,7 +141,8 @@ namespace QUARENEX.Controllers
 
         private void InitUserRows()
         {
-            // The running event comes first: the shop slots and event slots drawn below depend on it.
+            // The running event comes first (it also draws the event slots): the shop slots drawn
+            // below depend on it.
             _userService.UpdateServerEvent();
             _userService.InitUserPlayerSkill();
             _userService.InitUserFirstOpen();
@@ -155,7 +156,6 @@ namespace QUARENEX.Controllers
             _userService.InitUserShopSlot();
             _userService.InitUserShopGacha();
             _userService.InitUserStoreProduct();
-            _userService.InitUserEventChallengeRecipe();
             _userService.InitUserChefChallengeRecipe();
             _userService.InitUserFBInviteReward();
         }
