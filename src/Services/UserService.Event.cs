@@ -154,9 +154,11 @@ namespace QUARENEX.Services
             userEventChallengeRecipe.TagId = 0;
             userEventChallengeRecipe.RecipeId = 0;
             userEventChallengeRecipe.Shiny = false;
-            userEventChallengeRecipe.Completed = false;
             if (challenge == null)
+            {
+                userEventChallengeRecipe.Completed = false;
                 return;
+            }
 
             bool anyTool = string.IsNullOrEmpty(challenge.ToolType);
             switch (challenge.ChefChallengeType)
@@ -172,6 +174,7 @@ namespace QUARENEX.Services
                     userEventChallengeRecipe.RecipeId = EventRecipePoolList.Where(x=>x.EventId == UserData.ServerEventId && x.UnlockDinerLevel <= UserData.DinerLevel && (anyTool || GetRecipe(x.RecipeId).ToolType == challenge.ToolType)).OrderBy(x=>SecureRandom.value).Select(x=>x.RecipeId).FirstOrDefault();
                     break;
             }
+            userEventChallengeRecipe.Completed = false;
         }
 
         /// <summary>

@@ -293,7 +293,7 @@ INSERT INTO ShopBuyConfig (ShopBuyConfigId,Slot,StartDinerLevel,EndDinerLevel,In
 INSERT INTO ShopBuyConfig (ShopBuyConfigId,Slot,StartDinerLevel,EndDinerLevel,IngredientId,Quantity,UnlockType,UnlockRequireAmount,Weight,EventId) VALUES (13,5,2,5,901,3,'Coin',500,10,14);
 -- Shop games: 1 the normal Pattern gacha, 2 the event Match gacha
 INSERT INTO ShopGacha (ShopGachaId,GameMode,Step,RetryStep,RetryCurrencyType,RetryCurrencyAmount,RefillEnergyTime,RefillGem,EventId,EventGachaEnergy,UnlockByToolType) VALUES (1,'Pattern',10,5,'Gem',10,900,20,0,0,'');
-INSERT INTO ShopGacha (ShopGachaId,GameMode,Step,RetryStep,RetryCurrencyType,RetryCurrencyAmount,RefillEnergyTime,RefillGem,EventId,EventGachaEnergy,UnlockByToolType) VALUES (2,'Match',16,5,'Gem',10,1200,30,14,3,'');
+INSERT INTO ShopGacha (ShopGachaId,GameMode,Step,RetryStep,RetryCurrencyType,RetryCurrencyAmount,RefillEnergyTime,RefillGem,EventId,EventGachaEnergy,UnlockByToolType) VALUES (2,'Match',16,6,'Gem',10,1200,30,14,3,'');
 INSERT INTO ShopGachaConfig (ShopGachaConfigId,ShopGachaId,StartDinerLevel,EndDinerLevel,IngredientType1,IngredientRarity1,IngredientQuantity1,IngredientType2,IngredientRarity2,IngredientQuantity2,Weight) VALUES (1,1,1,2,'Meat',1,2,'Vegetable',1,2,10);
 INSERT INTO ShopGachaConfig (ShopGachaConfigId,ShopGachaId,StartDinerLevel,EndDinerLevel,IngredientType1,IngredientRarity1,IngredientQuantity1,IngredientType2,IngredientRarity2,IngredientQuantity2,Weight) VALUES (2,1,1,2,'Seafood',1,2,'Fruit',1,1,10);
 INSERT INTO ShopGachaConfig (ShopGachaConfigId,ShopGachaId,StartDinerLevel,EndDinerLevel,IngredientType1,IngredientRarity1,IngredientQuantity1,IngredientType2,IngredientRarity2,IngredientQuantity2,Weight) VALUES (3,1,1,5,'Meat',2,1,'Vegetable',2,1,5);

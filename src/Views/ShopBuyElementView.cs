@@ -45,6 +45,12 @@ namespace QUARENEX.Views
         public void OnBuyButtonClick()
         {
             SoundManager.PlayButtonGeneral();
+            if (!UserService.CanEarnIngredient())
+            {
+                ViewManager.IngredientFullPanelView.Show();
+                ViewManager.IngredientFullPanelView.Init();
+                return;
+            }
             ViewManager.ShopSlotPanelView.Show();
             ViewManager.ShopSlotPanelView.Init(UserShopSlot, OnBought);
         }

@@ -345,8 +345,7 @@ namespace QUARENEX.Views
         }
 
         /// <summary>
-        /// The result buttons wait while a tutorial bubble runs (nothing here starts FinishDialog,
-        /// which the match gacha waits for).
+        /// The result buttons wait while a tutorial bubble runs.
         /// </summary>
         public void OnConfirmResultButtonClick()
         {

@@ -6,7 +6,8 @@ namespace QUARENEX.Views
 {
     /// <summary>
     /// The NPC bubble of one tutorial, one line at a time. After the last line the tutorial is
-    /// finished and the view hides. A tutorial with no lines shows no bubble.
+    /// finished and the view hides; the shop's FinishShopDialog leads into FinishDialog. A
+    /// tutorial with no lines shows no bubble.
     /// </summary>
     public class TutorialView : BaseUIView
     {
@@ -47,6 +48,10 @@ namespace QUARENEX.Views
             {
                 gameObject.SetActive(false);
                 UserService.CheckFinishTutorial(_tutorialName);
+                if (_tutorialName == "FinishShopDialog")
+                {
+                    UserService.CheckStartTutorial("FinishDialog");
+                }
             }
         }
     }

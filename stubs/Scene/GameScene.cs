@@ -44,6 +44,7 @@ namespace QUARENEX.Scene
             viewManager.ShopMatchPanelView.ItemViewPrefab = Prefab<ShopMatchItemElementView>();
             viewManager.ShopMatchPanelView.ResultPrefab = Prefab<ShopGachaResultView>();
             viewManager.DecorationPanelView.ElementPrefab = Prefab<DecorationElementView>();
+            viewManager.DecorationPanelView.ElementPrefab.GetComponent<DecorationElementView>().SkillIcon.SetActive(true);
             viewManager.EventPanelView.ElementPrefab = Prefab<EventChallengeElementView>();
             viewManager.ShopGachaPanelView.TilePrefab = Prefab<ShopGachaTileView>();
             viewManager.ShopGachaPanelView.PatternPrefab = Prefab<ShopGachaPatternView>();
@@ -52,6 +53,26 @@ namespace QUARENEX.Scene
             // The scene lays these two panels' content out in a vertical layout group.
             new GameObject("Content").AddComponent<VerticalLayoutGroup>().transform.SetParent(viewManager.IngredientPanelView.transform);
             new GameObject("Content").AddComponent<VerticalLayoutGroup>().transform.SetParent(viewManager.OptionPanelView.transform);
+            // Texts that the scene keeps inside the objects that show or hide them.
+            OptionPanelView option = viewManager.OptionPanelView;
+            foreach (Text text in new[] { option.CurrentLevelText, option.CheatIAPText, option.CheatForceShinyText, option.CheatShowHintText, option.CheatSkipVideoText, option.CheatEventSeatCooldownText, option.ToggleTriggerEventIdText })
+            {
+                text.transform.SetParent(option.CheatGrid.transform);
+            }
+            EarnPanelView earn = viewManager.EarnPanelView;
+            foreach (Component part in new Component[] { earn.OtherText, earn.BuffIcon, earn.OtherIcon })
+            {
+                part.transform.SetParent(earn.OtherObject.transform);
+            }
+            for (int i = 0; i < earn.RewardObjectList.Count; i++)
+            {
+                earn.RewardIconList[i].transform.SetParent(earn.RewardObjectList[i].transform);
+                earn.RewardTypeTextList[i].transform.SetParent(earn.RewardObjectList[i].transform);
+                earn.RewardAmountTextList[i].transform.SetParent(earn.RewardObjectList[i].transform);
+                earn.RewardObjectList[i].transform.SetParent(earn.RewardGrid.transform);
+            }
+            viewManager.NpcIntroPanelView.ConfirmButtonText.transform.SetParent(viewManager.NpcIntroPanelView.ConfirmButton.transform);
+            viewManager.NpcIntroPanelView.TopBubbleText.transform.SetParent(viewManager.NpcIntroPanelView.TopBubble.transform);
             return root;
         }
 

@@ -10,10 +10,10 @@ namespace QUARENEX.Tests
     /// </summary>
     public class EventDecorationTests
     {
-        private static DecorationElementView[] OpenDecoration(Game game)
+        private static DecorationElementView[] OpenDecoration(Game game, string type = "KitchenBackground")
         {
             game.View.DecorationPanelView.Show();
-            game.View.DecorationPanelView.Init("KitchenBackground");
+            game.View.DecorationPanelView.Init(type);
             game.Run();
             return game.View.DecorationPanelView.ElementGrid.GetComponentsInChildren<DecorationElementView>();
         }
@@ -68,6 +68,8 @@ namespace QUARENEX.Tests
                 Assert.Equal("button_brown_select", Mark(tiles[0]));
                 Assert.Equal("button_brown_frame", Mark(tiles[1]));
                 Assert.Equal(1700, SavedSpot("KitchenBackground"));
+                Assert.False(tiles[0].SkillIcon.activeSelf);
+                Assert.True(OpenDecoration(game, "KitchenPet").All(x => x.SkillIcon.activeSelf));
             }
         }
 
@@ -133,6 +135,14 @@ namespace QUARENEX.Tests
                 tiles[2].OnRecipeButtonClick();
                 Assert.True(game.View.RecipeDetailPanelView.IsShowing());
                 Assert.Equal(tiles[2].UserRecipe.Recipe.Icon, game.View.RecipeDetailPanelView.RecipeIcon.sprite.name);
+
+                game.View.OptionPanelView.OnNextDinerLevelButtonClick();
+                game.Run();
+                game.View.DinerLevelUpPanelView.Close();
+                game.View.OptionPanelView.OnNextDinerLevelButtonClick();
+                game.Run();
+                Assert.Equal("3", game.View.DinerLevelUpPanelView.DinerLevelText.text);
+                Assert.True(tiles.All(x => x.NotCompleteBackground.activeSelf));
             }
         }
 

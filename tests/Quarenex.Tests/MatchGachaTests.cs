@@ -87,7 +87,7 @@ namespace QUARENEX.Tests
                     Assert.Equal(steps > 4 ? steps.ToString() : "<color=#FF0000>" + steps + "</color>", panel.AttemptCountText.text);
                 }
                 Assert.True(panel.RetryContainer.activeSelf);
-                Assert.Equal("Get 5 more steps?", panel.RetryAttemptCountText.text);
+                Assert.Equal("Get 6 more steps?", panel.RetryAttemptCountText.text);
 
                 panel.OnVideoRetryButtonClick();
                 Assert.True(game.View.NoAdsPanelView.IsShowing());
@@ -104,7 +104,45 @@ namespace QUARENEX.Tests
                 panel.OnGemRetryButtonClick();
                 Assert.False(panel.RetryContainer.activeSelf);
                 Assert.Equal(5, game.User.UserData.UserGem);
-                Assert.Equal("5", panel.AttemptCountText.text);
+                Assert.Equal("6", panel.AttemptCountText.text);
+                for (int i = 0; i < 3; i++)
+                {
+                    Flip(game, a);
+                    Flip(game, b);
+                }
+                game.Run(2f);
+                Assert.True(panel.ResultContainer.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void ANewPlayerLeavesTheResultsOnceTheClosingBubblesAreRead()
+        {
+            using (Game game = new Game("--event", "14"))
+            {
+                game.User.UpdatePlayer("Mia", "Female");
+                game.View.ShopPanelView.Show();
+                game.View.ShopPanelView.Init();
+                PatternGachaTests.Read(game);
+                game.View.ShopPanelView.OnEventGachaButtonClick();
+                game.Run(4f);
+                PatternGachaTests.Read(game);
+                ShopMatchPanelView panel = game.View.ShopMatchPanelView;
+                foreach (var pair in Tiles(panel).Where(x => x.GachaItemInfo != null).GroupBy(x => x.GachaItemInfo))
+                {
+                    Flip(game, pair.First());
+                    Flip(game, pair.Last());
+                }
+                game.Run(2f);
+                Assert.True(game.User.IsTutorialStarted("FinishShopDialog"));
+                panel.OnConfirmResultButtonClick();
+                game.Run(2f);
+                Assert.True(panel.IsShowing());
+                PatternGachaTests.Read(game);
+                Assert.True(game.User.IsTutorialFinished("FinishDialog"));
+                panel.OnConfirmResultButtonClick();
+                game.Run(2f);
+                Assert.False(panel.IsShowing());
             }
         }
 

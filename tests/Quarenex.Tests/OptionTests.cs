@@ -20,6 +20,7 @@ namespace QUARENEX.Tests
                 game.Root.OnApplicationQuit();
                 game.Restart();
                 OptionPanelView option = Open(game);
+                Assert.False(option.CheatIAPText.gameObject.activeInHierarchy);
 
                 option.OnStoreProductButtonClick();
                 game.Run();

@@ -118,6 +118,7 @@ namespace QUARENEX.Tests
             using (Game game = new Game())
             {
                 EarnPanelView panel = game.View.EarnPanelView;
+                panel.Show();
                 panel.Init("Coin", 1);
                 Assert.Equal("Coin", panel.RewardTypeTextList[0].text);
                 panel.Init(game.User.GetIngredient(101), 3);
@@ -130,6 +131,7 @@ namespace QUARENEX.Tests
                 Assert.Equal("Copper Pan", panel.OtherText.text);
                 panel.Init(game.User.GetStoreProduct(12));
                 Assert.True(panel.RewardGrid.activeSelf);
+                Assert.False(panel.OtherText.gameObject.activeInHierarchy);
                 Assert.Equal(new[] { "300", "10K", "100" }, panel.RewardAmountTextList.Take(3).Select(x => x.text));
                 panel.OnConfirmButtonClick();
                 Assert.False(panel.IsShowing());
@@ -181,6 +183,7 @@ namespace QUARENEX.Tests
                 panel.Show();
                 panel.Init(2);
                 Assert.Equal(2, UserDataDao.GetAll().Single().CurrentNpcId);
+                Assert.False(panel.ConfirmButtonText.gameObject.activeInHierarchy);
                 game.Run(8);
                 Assert.Equal("I run the shop next door. Come by any time!", panel.TopBubbleText.text.Replace("\n", " "));
                 Assert.Equal("Nice to meet you", panel.ConfirmButtonText.text);

@@ -127,7 +127,7 @@ namespace QUARENEX.Tests
         /// <summary>
         /// Reads the running tutorial's bubble to its end.
         /// </summary>
-        private static void Read(Game game)
+        internal static void Read(Game game)
         {
             for (int i = 0; i < 9 && game.User.HasTutorialActivated(); ++i)
             {

@@ -141,8 +141,12 @@ namespace QUARENEX.Tests
         {
             using (Game game = Start())
             {
-                OpenShop(game);
+                ShopBuyElementView[] slots = OpenShop(game);
                 game.User.EarnIngredient(101, 50);
+                slots[2].OnBuyButtonClick();
+                Assert.True(game.View.IngredientFullPanelView.IsShowing());
+                Assert.False(game.View.ShopSlotPanelView.IsShowing());
+                game.View.IngredientFullPanelView.Close();
                 game.View.ShopPanelView.OnNormalGachaButtonClick();
                 Assert.True(game.View.IngredientFullPanelView.IsShowing());
                 game.View.IngredientFullPanelView.OnConfirmButtonClick();
