@@ -15,48 +15,18 @@ namespace QUARENEX.Business
 		public int UserId { get; set;}
 		public string Name { get; set;}
 		public string Gender { get; set;}
-		private int _DinerLevel;
-		public int DinerLevel
-		{
-			get { return _DinerLevel; }
-			set { if (_DinerLevel == value) return; _DinerLevel = value; this.RaisePropertyChanged("DinerLevel", PropertyChanged); }
-		}
+		public int DinerLevel { get; set;}
 		private int _InventoryLevel;
 		public int InventoryLevel
 		{
 			get { return _InventoryLevel; }
 			set { if (_InventoryLevel == value) return; _InventoryLevel = value; this.RaisePropertyChanged("InventoryLevel", PropertyChanged); }
 		}
-		private int _UserCoin;
-		public int UserCoin
-		{
-			get { return _UserCoin; }
-			set { if (_UserCoin == value) return; _UserCoin = value; this.RaisePropertyChanged("UserCoin", PropertyChanged); }
-		}
-		private int _UserGem;
-		public int UserGem
-		{
-			get { return _UserGem; }
-			set { if (_UserGem == value) return; _UserGem = value; this.RaisePropertyChanged("UserGem", PropertyChanged); }
-		}
-		private int _UserCash;
-		public int UserCash
-		{
-			get { return _UserCash; }
-			set { if (_UserCash == value) return; _UserCash = value; this.RaisePropertyChanged("UserCash", PropertyChanged); }
-		}
-		private int _UserMagicPowder;
-		public int UserMagicPowder
-		{
-			get { return _UserMagicPowder; }
-			set { if (_UserMagicPowder == value) return; _UserMagicPowder = value; this.RaisePropertyChanged("UserMagicPowder", PropertyChanged); }
-		}
-		private int _UserEventPoint;
-		public int UserEventPoint
-		{
-			get { return _UserEventPoint; }
-			set { if (_UserEventPoint == value) return; _UserEventPoint = value; this.RaisePropertyChanged("UserEventPoint", PropertyChanged); }
-		}
+		public int UserCoin { get; set;}
+		public int UserGem { get; set;}
+		public int UserCash { get; set;}
+		public int UserMagicPowder { get; set;}
+		public int UserEventPoint { get; set;}
 		public int ServerEventId { get; set;}
 		public int EventPackEventId { get; set;}
 		private int _EventPackRemainTime;
@@ -96,24 +66,14 @@ namespace QUARENEX.Business
 			get { return _HasUserRefund; }
 			set { if (_HasUserRefund == value) return; _HasUserRefund = value; this.RaisePropertyChanged("HasUserRefund", PropertyChanged); }
 		}
-		private bool _HasCompletedEventQuest;
-		public bool HasCompletedEventQuest
-		{
-			get { return _HasCompletedEventQuest; }
-			set { if (_HasCompletedEventQuest == value) return; _HasCompletedEventQuest = value; this.RaisePropertyChanged("HasCompletedEventQuest", PropertyChanged); }
-		}
+		public bool HasCompletedEventQuest { get; set;}
 		private int _ShopBuyRefreshRemainTime;
 		public int ShopBuyRefreshRemainTime
 		{
 			get { return _ShopBuyRefreshRemainTime; }
 			set { if (_ShopBuyRefreshRemainTime == value) return; _ShopBuyRefreshRemainTime = value; this.RaisePropertyChanged("ShopBuyRefreshRemainTime", PropertyChanged); }
 		}
-		private bool _ShowShopRefreshed;
-		public bool ShowShopRefreshed
-		{
-			get { return _ShowShopRefreshed; }
-			set { if (_ShowShopRefreshed == value) return; _ShowShopRefreshed = value; this.RaisePropertyChanged("ShowShopRefreshed", PropertyChanged); }
-		}
+		public bool ShowShopRefreshed { get; set;}
 		private int _VideoRetryRecoverTime;
 		public int VideoRetryRecoverTime
 		{
@@ -121,12 +81,7 @@ namespace QUARENEX.Business
 			set { if (_VideoRetryRecoverTime == value) return; _VideoRetryRecoverTime = value; this.RaisePropertyChanged("VideoRetryRecoverTime", PropertyChanged); }
 		}
 		public int CurrentNpcId { get; set;}
-		private int _NpcAppearRemainTime;
-		public int NpcAppearRemainTime
-		{
-			get { return _NpcAppearRemainTime; }
-			set { if (_NpcAppearRemainTime == value) return; _NpcAppearRemainTime = value; this.RaisePropertyChanged("NpcAppearRemainTime", PropertyChanged); }
-		}
+		public int NpcAppearRemainTime { get; set;}
 		public bool ShowDinerLevelUp { get; set;}
 		public bool ShowRateUsPanel { get; set;}
 

@@ -76,23 +76,13 @@ INSERT INTO Recipe (RecipeId,Icon,IngredientGroup,TagGroup,ToolType,UnlockDinerL
 INSERT INTO Recipe (RecipeId,Icon,IngredientGroup,TagGroup,ToolType,UnlockDinerLevel,ServeCoin,ShowHintTime,RequireGemStep,EventId) VALUES (8,'recipe_8',8,8,'Pot',1,35,30,3,14);
 INSERT INTO Recipe (RecipeId,Icon,IngredientGroup,TagGroup,ToolType,UnlockDinerLevel,ServeCoin,ShowHintTime,RequireGemStep,EventId) VALUES (9,'recipe_9',9,9,'Pan',3,65,30,3,14);
 INSERT INTO Recipe (RecipeId,Icon,IngredientGroup,TagGroup,ToolType,UnlockDinerLevel,ServeCoin,ShowHintTime,RequireGemStep,EventId) VALUES (10,'recipe_10',10,10,'Pan',5,95,30,3,0);
-INSERT INTO RecipeText (RecipeId,RecipeTextType,TextEN) VALUES (1,'Name','Fried Rice');
-INSERT INTO RecipeText (RecipeId,RecipeTextType,TextEN) VALUES (2,'Name','Beef Noodle Soup');
-INSERT INTO RecipeText (RecipeId,RecipeTextType,TextEN) VALUES (3,'Name','Miso Soup');
-INSERT INTO RecipeText (RecipeId,RecipeTextType,TextEN) VALUES (4,'Name','Grilled Salmon');
-INSERT INTO RecipeText (RecipeId,RecipeTextType,TextEN) VALUES (5,'Name','Fruit Tart');
-INSERT INTO RecipeText (RecipeId,RecipeTextType,TextEN) VALUES (6,'Name','Fish and Chips');
-INSERT INTO RecipeText (RecipeId,RecipeTextType,TextEN) VALUES (7,'Name','Steak');
-INSERT INTO RecipeText (RecipeId,RecipeTextType,TextEN) VALUES (8,'Name','Tangyuan');
-INSERT INTO RecipeText (RecipeId,RecipeTextType,TextEN) VALUES (9,'Name','Lantern Dumplings');
-INSERT INTO RecipeText (RecipeId,RecipeTextType,TextEN) VALUES (10,'Name','Paella');
 INSERT INTO RecipeRating (RecipeRatingId,Rating,RequireFV,ServeCoinMultiplier) VALUES (1,0,0,1);
 INSERT INTO RecipeRating (RecipeRatingId,Rating,RequireFV,ServeCoinMultiplier) VALUES (2,1,10,1);
 INSERT INTO RecipeRating (RecipeRatingId,Rating,RequireFV,ServeCoinMultiplier) VALUES (3,2,100,1.2);
 INSERT INTO RecipeRating (RecipeRatingId,Rating,RequireFV,ServeCoinMultiplier) VALUES (4,3,300,1.5);
 INSERT INTO RecipeRating (RecipeRatingId,Rating,RequireFV,ServeCoinMultiplier) VALUES (5,4,600,2);
 INSERT INTO RecipeRating (RecipeRatingId,Rating,RequireFV,ServeCoinMultiplier) VALUES (6,5,1000,3);
--- Tools (Pan r3 comes from the event pack) and tool configs
+-- Tools (Pan r3 comes from the event pack)
 INSERT INTO Tool (ToolId,ToolType,Rarity,"Order",UnlockDinerLevel,UnlockType,UnlockRequireAmount,UnlockReferenceId,GachaTime,ToolSkillType,ToolSkillAmount,Icon) VALUES (1,'Pan',1,1,1,'Free',0,0,60,'',0,'tool_pan_1');
 INSERT INTO Tool (ToolId,ToolType,Rarity,"Order",UnlockDinerLevel,UnlockType,UnlockRequireAmount,UnlockReferenceId,GachaTime,ToolSkillType,ToolSkillAmount,Icon) VALUES (2,'Pot',1,2,1,'Free',0,0,120,'',0,'tool_pot_1');
 INSERT INTO Tool (ToolId,ToolType,Rarity,"Order",UnlockDinerLevel,UnlockType,UnlockRequireAmount,UnlockReferenceId,GachaTime,ToolSkillType,ToolSkillAmount,Icon) VALUES (3,'Oven',1,3,2,'Coin',2000,0,180,'',0,'tool_oven_1');
@@ -102,12 +92,6 @@ INSERT INTO Tool (ToolId,ToolType,Rarity,"Order",UnlockDinerLevel,UnlockType,Unl
 INSERT INTO Tool (ToolId,ToolType,Rarity,"Order",UnlockDinerLevel,UnlockType,UnlockRequireAmount,UnlockReferenceId,GachaTime,ToolSkillType,ToolSkillAmount,Icon) VALUES (7,'Pan',2,1,2,'Gem',50,0,60,'BonusDishCount',1,'tool_pan_2');
 INSERT INTO Tool (ToolId,ToolType,Rarity,"Order",UnlockDinerLevel,UnlockType,UnlockRequireAmount,UnlockReferenceId,GachaTime,ToolSkillType,ToolSkillAmount,Icon) VALUES (8,'Pan',3,1,1,'Event',0,14,60,'BonusDishCount',2,'tool_pan_3');
 INSERT INTO Tool (ToolId,ToolType,Rarity,"Order",UnlockDinerLevel,UnlockType,UnlockRequireAmount,UnlockReferenceId,GachaTime,ToolSkillType,ToolSkillAmount,Icon) VALUES (9,'Pot',2,2,3,'Coin',8000,0,120,'BonusDishCount',1,'tool_pot_2');
-INSERT INTO ToolConfig (ToolType,IngredientRarity,DishCount) VALUES ('Pan',1,1);
-INSERT INTO ToolConfig (ToolType,IngredientRarity,DishCount) VALUES ('Pot',1,1);
-INSERT INTO ToolConfig (ToolType,IngredientRarity,DishCount) VALUES ('Oven',1,1);
-INSERT INTO ToolConfig (ToolType,IngredientRarity,DishCount) VALUES ('Fridge',1,1);
-INSERT INTO ToolConfig (ToolType,IngredientRarity,DishCount) VALUES ('Fryer',1,2);
-INSERT INTO ToolConfig (ToolType,IngredientRarity,DishCount) VALUES ('Grill',1,2);
 -- Customizations: Free items start unlocked; Coin/Gem/Cash are bought (locked below UnlockDinerLevel); Event items come from event 14
 INSERT INTO Customization (CustomizationId,CustomizationType,Icon,BonusType,BonusAmount,UnlockType,UnlockCurrencyAmount,UnlockReferenceId,UnlockDinerLevel) VALUES (101,'PlayerHead','custom_101','',0,'Coin',1000,0,1);
 INSERT INTO Customization (CustomizationId,CustomizationType,Icon,BonusType,BonusAmount,UnlockType,UnlockCurrencyAmount,UnlockReferenceId,UnlockDinerLevel) VALUES (102,'PlayerHead','custom_102','',0,'Free',0,0,1);
@@ -127,11 +111,10 @@ INSERT INTO Customization (CustomizationId,CustomizationType,Icon,BonusType,Bonu
 INSERT INTO Customization (CustomizationId,CustomizationType,Icon,BonusType,BonusAmount,UnlockType,UnlockCurrencyAmount,UnlockReferenceId,UnlockDinerLevel) VALUES (1704,'KitchenBackground','custom_1704','',0,'Event',0,14,1);
 INSERT INTO Customization (CustomizationId,CustomizationType,Icon,BonusType,BonusAmount,UnlockType,UnlockCurrencyAmount,UnlockReferenceId,UnlockDinerLevel) VALUES (1801,'KitchenPet','custom_1801','BonusEnergy',1,'Cash',60,0,2);
 INSERT INTO Customization (CustomizationId,CustomizationType,Icon,BonusType,BonusAmount,UnlockType,UnlockCurrencyAmount,UnlockReferenceId,UnlockDinerLevel) VALUES (1802,'KitchenPet','custom_1802','DoubleShopGachaBonus',1,'Event',0,14,1);
--- Buffs (2 doubles the shop games' ingredients, 3 their gems and cash) and boosters
+-- Buffs (2 doubles the shop games' ingredients, 3 their gems and cash)
 INSERT INTO Buff (BuffId,Amount,Icon,BigIcon) VALUES (1,2,'buff_1','buff_1_big');
 INSERT INTO Buff (BuffId,Amount,Icon,BigIcon) VALUES (2,2,'buff_2','buff_2_big');
 INSERT INTO Buff (BuffId,Amount,Icon,BigIcon) VALUES (3,2,'buff_3','buff_3_big');
-INSERT INTO Booster (BoosterId,RewardGroup) VALUES (1,71);
 -- Rewards by group: 1-7 daily bonus, 11-13 gem packs, 21-22 starter packs, 31-33 event packs, 41-43 event rewards, 71 booster
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (1,'Coin',0,200);
 INSERT INTO Reward (RewardGroup,RewardType,RewardReferenceId,RewardAmount) VALUES (2,'Ingredient',101,5);
@@ -457,12 +440,6 @@ INSERT INTO UIText (UITextName,TextEN) VALUES ('FruitText','Fruit');
 INSERT INTO UIText (UITextName,TextEN) VALUES ('DairyEggText','Dairy & Egg');
 INSERT INTO UIText (UITextName,TextEN) VALUES ('SpiceSauceText','Spice & Sauce');
 INSERT INTO UIText (UITextName,TextEN) VALUES ('FlourGrainText','Flour & Grain');
-INSERT INTO UIText (UITextName,TextEN) VALUES ('PanText','Pan');
-INSERT INTO UIText (UITextName,TextEN) VALUES ('PotText','Pot');
-INSERT INTO UIText (UITextName,TextEN) VALUES ('OvenText','Oven');
-INSERT INTO UIText (UITextName,TextEN) VALUES ('FryerText','Fryer');
-INSERT INTO UIText (UITextName,TextEN) VALUES ('FridgeText','Fridge');
-INSERT INTO UIText (UITextName,TextEN) VALUES ('GrillText','Grill');
 INSERT INTO UIText (UITextName,TextEN) VALUES ('EventDishText','Cook an event dish');
 INSERT INTO UIText (UITextName,TextEN) VALUES ('EventPoolDishText','Cook a festival dish');
 INSERT INTO UIText (UITextName,TextEN) VALUES ('EventRegionDishText','Cook a dish of this region');
@@ -563,11 +540,6 @@ INSERT INTO OtherText (OtherTextType,ReferenceId,TextEN) VALUES ('BuffDescriptio
 INSERT INTO OtherText (OtherTextType,ReferenceId,TextEN) VALUES ('BuffDescription',2,'Double ingredients from the shop games for [TIME]');
 INSERT INTO OtherText (OtherTextType,ReferenceId,TextEN) VALUES ('BuffDescription',3,'Double gems and cash from the shop games for [TIME]');
 INSERT INTO OtherText (OtherTextType,ReferenceId,TextEN) VALUES ('BoosterDescription',1,'Double coins for [HOUR] hour(s)');
-INSERT INTO OtherText (OtherTextType,ReferenceId,TextEN) VALUES ('StoreProductName',1,'Handful of Gems');
-INSERT INTO OtherText (OtherTextType,ReferenceId,TextEN) VALUES ('StoreProductName',2,'Bag of Gems');
-INSERT INTO OtherText (OtherTextType,ReferenceId,TextEN) VALUES ('StoreProductName',3,'Chest of Gems');
-INSERT INTO OtherText (OtherTextType,ReferenceId,TextEN) VALUES ('StoreProductName',11,'Starter Pack');
-INSERT INTO OtherText (OtherTextType,ReferenceId,TextEN) VALUES ('StoreProductName',12,'Super Starter Pack');
 INSERT INTO OtherText (OtherTextType,ReferenceId,TextEN) VALUES ('StoreProductName',1455,'Lantern Small Pack');
 INSERT INTO OtherText (OtherTextType,ReferenceId,TextEN) VALUES ('StoreProductName',1456,'Lantern Medium Pack');
 INSERT INTO OtherText (OtherTextType,ReferenceId,TextEN) VALUES ('StoreProductName',1457,'Lantern Large Pack');

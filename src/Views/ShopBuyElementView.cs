@@ -1,4 +1,3 @@
-using UnityEngine;
 using UnityEngine.UI;
 using QUARENEX.Business;
 using QUARENEX.Models;

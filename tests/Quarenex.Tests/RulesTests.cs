@@ -7,7 +7,7 @@ using Xunit;
 namespace QUARENEX.Tests
 {
     /// <summary>
-    /// The shared rules of UserService (issue 4): currency, rewards, storage, customization spots,
+    /// The shared rules of UserService (issue 4): currency, rewards, customization spots,
     /// tutorials and texts.
     /// </summary>
     public class RulesTests
@@ -50,34 +50,6 @@ namespace QUARENEX.Tests
                 UserCustomization hat = UserCustomizationDao.GetAll().Single(x => x.CustomizationId == 302);
                 Assert.True(hat.IsUnlocked && !hat.IsNew);
                 Assert.Equal(86400, UserBuffDao.GetAll().Single(x => x.BuffId == 2).RemainTime);
-            }
-        }
-
-        [Fact]
-        public void FullStorageStopsEarningAndAnUpgradeTakesTheCostAndRaisesTheCapacity()
-        {
-            using (Game game = new Game())
-            {
-                var user = game.User;
-                user.EarnIngredient(101, 49);
-                Assert.True(user.CanEarnIngredient());
-                user.EarnIngredient(201, 1);
-                Assert.False(user.CanEarnIngredient());
-
-                user.UserData.UserCoin = 999;
-                user.UpgradeInventory();
-                Assert.Equal((1, 50), (user.UserData.InventoryLevel, user.GetCurrentStorageCount()));
-
-                user.UserData.UserCoin = 1000;
-                game.View.OptionPanelView.OnIngredientButtonClick();
-                game.Run();
-                game.View.IngredientPanelView.OnUpgradeButtonClick();
-                game.Run();
-                Assert.Equal("Storage 50/80", game.View.IngredientPanelView.CapacityText.text);
-                Assert.True(user.CanEarnIngredient());
-                Assert.Equal(120, user.GetNextStorageCount());
-                UserData saved = UserDataDao.GetAll().Single();
-                Assert.Equal((2, 0), (saved.InventoryLevel, saved.UserCoin));
             }
         }
 

@@ -142,7 +142,9 @@ namespace QUARENEX.Tests
             using (Game game = Start())
             {
                 ShopBuyElementView[] slots = OpenShop(game);
-                game.User.EarnIngredient(101, 50);
+                game.User.EarnIngredient(101, 49);
+                Assert.True(game.User.CanEarnIngredient());
+                game.User.EarnIngredient(201, 1);
                 slots[2].OnBuyButtonClick();
                 Assert.True(game.View.IngredientFullPanelView.IsShowing());
                 Assert.False(game.View.ShopSlotPanelView.IsShowing());

@@ -138,7 +138,7 @@ namespace QUARENEX.Tests
             using (Game game = new Game())
             {
                 var view = game.View;
-                Assert.Equal("Double coins for 1 hour(s)", view.GetBoosterDescription(BoosterDao.GetAll().Single()));
+                Assert.Equal("Double coins for 1 hour(s)", view.GetBoosterDescription(new Booster { BoosterId = 1, RewardGroup = 71 }));
                 Assert.Equal("Double ingredients from the shop games for 1d 1h", view.GetBuffDescription(2, 90000));
                 Assert.Equal("+1 gacha energy.", view.GetCustomizationDescription(game.User.GetUserCustomization(1801)));
 

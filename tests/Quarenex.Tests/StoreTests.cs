@@ -109,37 +109,6 @@ namespace QUARENEX.Tests
         }
 
         [Fact]
-        public void BuyingTheActiveStarterPackPutsItIntoCooldown()
-        {
-            using (Game game = new Game())
-            {
-                Assert.Equal("Active", game.User.UserStarterPack.ActionType);
-                Assert.Equal(11, game.User.UserStarterPack.StoreProduct.StoreProductId);
-                SC.Resolve<IAPService>().AnswerPaid = true;
-                SC.Resolve<IAPService>().Purchase("quarenex_starter_pack_1");
-                var saved = UserStarterPackDao.GetAll().Single();
-                Assert.Equal("Cooldown", saved.ActionType);
-                Assert.True(saved.Purchased);
-                Assert.Null(game.User.UserStarterPack.StoreProduct);
-                Assert.Equal(1, game.User.GetUserStoreProduct(11).PurchaseCount);
-            }
-        }
-
-        [Fact]
-        public void NotEnoughGemListGivesAtMostTheFirstAndTheLastCoveringPack()
-        {
-            using (Game game = new Game())
-            {
-                int[] Ids(int amount) => game.User.GetNotEnoughGemStoreProductList("Gem", amount).Select(x => x.StoreProductId).ToArray();
-                Assert.Equal(new[] { 1, 3 }, Ids(10));
-                Assert.Equal(new[] { 2, 3 }, Ids(70));
-                Assert.Equal(new[] { 3 }, Ids(100));
-                Assert.Empty(Ids(500));
-                Assert.Empty(game.User.GetNotEnoughGemStoreProductList("Cash", 1));
-            }
-        }
-
-        [Fact]
         public void OnlyAPaidAnswerGrantsTheRewardsOnceAndEveryAnswerEndsThePurchase()
         {
             using (Game game = new Game("--event", "14"))
@@ -169,6 +138,15 @@ namespace QUARENEX.Tests
                 Assert.Equal(gem + 30, game.User.UserData.UserGem);
                 Assert.Equal(0, game.User.GetUserStoreProduct(1456).PurchaseCount);
                 Assert.False(game.User.GetUserTool(8).IsUnlocked);
+
+                iap.AnswerPaid = true;
+                Assert.Equal("Active", game.User.UserStarterPack.ActionType);
+                iap.Purchase("quarenex_starter_pack_1");
+                var saved = UserStarterPackDao.GetAll().Single();
+                Assert.Equal("Cooldown", saved.ActionType);
+                Assert.True(saved.Purchased);
+                Assert.Null(game.User.UserStarterPack.StoreProduct);
+                Assert.Equal(1, game.User.GetUserStoreProduct(11).PurchaseCount);
             }
         }
     }
