@@ -20,22 +20,5 @@ namespace QUARENEX.Services
         /// </summary>
         public float RefreshTimeBuff { get; set; }
         #endregion
-
-        #region ShopMatch
-        private List<ShopMatchReward> _ShopMatchRewardList;
-        #endregion
-
-        #region UserFirstOpen
-        private Dictionary<string, UserFirstOpen> _UserFirstOpenDict;
-        #endregion
-
-        #region UserStats
-        private UserStats _UserStats;
-        private readonly object _statsLock = new object();
-        #endregion
-
-        #region UserStoreProduct
-        private List<StoreProduct> _StoreProductList;
-        #endregion
     }
 }

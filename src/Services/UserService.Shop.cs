@@ -20,6 +20,7 @@ namespace QUARENEX.Services
             }
         }
         private List<ShopMatch> _ShopMatchList;
+        private List<ShopMatchReward> _ShopMatchRewardList;
         #endregion
 
         #region UserShopSlot

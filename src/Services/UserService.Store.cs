@@ -18,6 +18,7 @@ namespace QUARENEX.Services
             }
         }
         private IAPService _IAPService;
+        private List<StoreProduct> _StoreProductList;
 
         public void InitUserStoreProduct()
         {
