@@ -8,21 +8,15 @@ namespace QUARENEX.Models
         private static QUARENEX.Business.Achievement Map (QUARENEX.Models.DB.Achievement record)
         {
             return new QUARENEX.Business.Achievement(){
-                                                   AchievementId = record.AchievementId,
-                                                   AchievementType = record.AchievementType,
-                                                   Level = record.Level,
-                                                   };
+                AchievementId = record.AchievementId,
+                AchievementType = record.AchievementType,
+                Level = record.Level,
+                };
         }
 
         public static IEnumerable<QUARENEX.Business.Achievement> GetAll()
         {
-            return Melsatra
-                .Data
-                .IDataAccessObjectExtensionMethods
-                .Connection
-                .Table<QUARENEX.Models.DB.Achievement>()
-                .ToList()
-                .Select(Map);
+            return Melsatra.Data.IDataAccessObjectExtensionMethods.Connection.Table<QUARENEX.Models.DB.Achievement>().ToList().Select(Map);
         }
     }
 }

@@ -8,22 +8,16 @@ namespace QUARENEX.Models
         private static QUARENEX.Business.Buff Map (QUARENEX.Models.DB.Buff record)
         {
             return new QUARENEX.Business.Buff(){
-                                                   BuffId = record.BuffId,
-                                                   Amount = record.Amount,
-                                                   Icon = record.Icon,
-                                                   BigIcon = record.BigIcon,
-                                                   };
+                BuffId = record.BuffId,
+                Amount = record.Amount,
+                Icon = record.Icon,
+                BigIcon = record.BigIcon,
+                };
         }
 
         public static IEnumerable<QUARENEX.Business.Buff> GetAll()
         {
-            return Melsatra
-                .Data
-                .IDataAccessObjectExtensionMethods
-                .Connection
-                .Table<QUARENEX.Models.DB.Buff>()
-                .ToList()
-                .Select(Map);
+            return Melsatra.Data.IDataAccessObjectExtensionMethods.Connection.Table<QUARENEX.Models.DB.Buff>().ToList().Select(Map);
         }
     }
 }

@@ -8,24 +8,18 @@ namespace QUARENEX.Models
         private static QUARENEX.Business.ChefChallengeRecipe Map (QUARENEX.Models.DB.ChefChallengeRecipe record)
         {
             return new QUARENEX.Business.ChefChallengeRecipe(){
-                                                   ChefChallengeRecipeId = record.ChefChallengeRecipeId,
-                                                   DinerLevel = record.DinerLevel,
-                                                   Slot = record.Slot,
-                                                   ChefChallengeType = record.ChefChallengeType,
-                                                   ToolType = record.ToolType,
-                                                   ReferenceId = record.ReferenceId,
-                                                   };
+                ChefChallengeRecipeId = record.ChefChallengeRecipeId,
+                DinerLevel = record.DinerLevel,
+                Slot = record.Slot,
+                ChefChallengeType = record.ChefChallengeType,
+                ToolType = record.ToolType,
+                ReferenceId = record.ReferenceId,
+                };
         }
 
         public static IEnumerable<QUARENEX.Business.ChefChallengeRecipe> GetAll()
         {
-            return Melsatra
-                .Data
-                .IDataAccessObjectExtensionMethods
-                .Connection
-                .Table<QUARENEX.Models.DB.ChefChallengeRecipe>()
-                .ToList()
-                .Select(Map);
+            return Melsatra.Data.IDataAccessObjectExtensionMethods.Connection.Table<QUARENEX.Models.DB.ChefChallengeRecipe>().ToList().Select(Map);
         }
     }
 }

@@ -8,27 +8,21 @@ namespace QUARENEX.Models
         private static QUARENEX.Business.Customization Map (QUARENEX.Models.DB.Customization record)
         {
             return new QUARENEX.Business.Customization(){
-                                                   CustomizationId = record.CustomizationId,
-                                                   CustomizationType = record.CustomizationType,
-                                                   Icon = record.Icon,
-                                                   BonusType = record.BonusType,
-                                                   BonusAmount = record.BonusAmount,
-                                                   UnlockType = record.UnlockType,
-                                                   UnlockCurrencyAmount = record.UnlockCurrencyAmount,
-                                                   UnlockReferenceId = record.UnlockReferenceId,
-                                                   UnlockDinerLevel = record.UnlockDinerLevel,
-                                                   };
+                CustomizationId = record.CustomizationId,
+                CustomizationType = record.CustomizationType,
+                Icon = record.Icon,
+                BonusType = record.BonusType,
+                BonusAmount = record.BonusAmount,
+                UnlockType = record.UnlockType,
+                UnlockCurrencyAmount = record.UnlockCurrencyAmount,
+                UnlockReferenceId = record.UnlockReferenceId,
+                UnlockDinerLevel = record.UnlockDinerLevel,
+                };
         }
 
         public static IEnumerable<QUARENEX.Business.Customization> GetAll()
         {
-            return Melsatra
-                .Data
-                .IDataAccessObjectExtensionMethods
-                .Connection
-                .Table<QUARENEX.Models.DB.Customization>()
-                .ToList()
-                .Select(Map);
+            return Melsatra.Data.IDataAccessObjectExtensionMethods.Connection.Table<QUARENEX.Models.DB.Customization>().ToList().Select(Map);
         }
     }
 }

@@ -8,20 +8,14 @@ namespace QUARENEX.Models
         private static QUARENEX.Business.DailyBonus Map (QUARENEX.Models.DB.DailyBonus record)
         {
             return new QUARENEX.Business.DailyBonus(){
-                                                   Day = record.Day,
-                                                   RewardGroup = record.RewardGroup,
-                                                   };
+                Day = record.Day,
+                RewardGroup = record.RewardGroup,
+                };
         }
 
         public static IEnumerable<QUARENEX.Business.DailyBonus> GetAll()
         {
-            return Melsatra
-                .Data
-                .IDataAccessObjectExtensionMethods
-                .Connection
-                .Table<QUARENEX.Models.DB.DailyBonus>()
-                .ToList()
-                .Select(Map);
+            return Melsatra.Data.IDataAccessObjectExtensionMethods.Connection.Table<QUARENEX.Models.DB.DailyBonus>().ToList().Select(Map);
         }
     }
 }

@@ -8,21 +8,15 @@ namespace QUARENEX.Models
         private static QUARENEX.Business.EventQuest Map (QUARENEX.Models.DB.EventQuest record)
         {
             return new QUARENEX.Business.EventQuest(){
-                                                   EventQuestId = record.EventQuestId,
-                                                   FestivalType = record.FestivalType,
-                                                   UnlockDinerLevel = record.UnlockDinerLevel,
-                                                   };
+                EventQuestId = record.EventQuestId,
+                FestivalType = record.FestivalType,
+                UnlockDinerLevel = record.UnlockDinerLevel,
+                };
         }
 
         public static IEnumerable<QUARENEX.Business.EventQuest> GetAll()
         {
-            return Melsatra
-                .Data
-                .IDataAccessObjectExtensionMethods
-                .Connection
-                .Table<QUARENEX.Models.DB.EventQuest>()
-                .ToList()
-                .Select(Map);
+            return Melsatra.Data.IDataAccessObjectExtensionMethods.Connection.Table<QUARENEX.Models.DB.EventQuest>().ToList().Select(Map);
         }
     }
 }

@@ -8,22 +8,16 @@ namespace QUARENEX.Models
         private static QUARENEX.Business.EventRecipePool Map (QUARENEX.Models.DB.EventRecipePool record)
         {
             return new QUARENEX.Business.EventRecipePool(){
-                                                   EventRecipePoolId = record.EventRecipePoolId,
-                                                   EventId = record.EventId,
-                                                   RecipeId = record.RecipeId,
-                                                   UnlockDinerLevel = record.UnlockDinerLevel,
-                                                   };
+                EventRecipePoolId = record.EventRecipePoolId,
+                EventId = record.EventId,
+                RecipeId = record.RecipeId,
+                UnlockDinerLevel = record.UnlockDinerLevel,
+                };
         }
 
         public static IEnumerable<QUARENEX.Business.EventRecipePool> GetAll()
         {
-            return Melsatra
-                .Data
-                .IDataAccessObjectExtensionMethods
-                .Connection
-                .Table<QUARENEX.Models.DB.EventRecipePool>()
-                .ToList()
-                .Select(Map);
+            return Melsatra.Data.IDataAccessObjectExtensionMethods.Connection.Table<QUARENEX.Models.DB.EventRecipePool>().ToList().Select(Map);
         }
     }
 }

@@ -8,20 +8,14 @@ namespace QUARENEX.Models
         private static QUARENEX.Business.FBInviteReward Map (QUARENEX.Models.DB.FBInviteReward record)
         {
             return new QUARENEX.Business.FBInviteReward(){
-                                                   FBInviteRewardId = record.FBInviteRewardId,
-                                                   RequireCount = record.RequireCount,
-                                                   };
+                FBInviteRewardId = record.FBInviteRewardId,
+                RequireCount = record.RequireCount,
+                };
         }
 
         public static IEnumerable<QUARENEX.Business.FBInviteReward> GetAll()
         {
-            return Melsatra
-                .Data
-                .IDataAccessObjectExtensionMethods
-                .Connection
-                .Table<QUARENEX.Models.DB.FBInviteReward>()
-                .ToList()
-                .Select(Map);
+            return Melsatra.Data.IDataAccessObjectExtensionMethods.Connection.Table<QUARENEX.Models.DB.FBInviteReward>().ToList().Select(Map);
         }
     }
 }

@@ -8,20 +8,14 @@ namespace QUARENEX.Models
         private static QUARENEX.Business.FoodQuizConfig Map (QUARENEX.Models.DB.FoodQuizConfig record)
         {
             return new QUARENEX.Business.FoodQuizConfig(){
-                                                   FoodQuizConfigId = record.FoodQuizConfigId,
-                                                   DinerLevel = record.DinerLevel,
-                                                   };
+                FoodQuizConfigId = record.FoodQuizConfigId,
+                DinerLevel = record.DinerLevel,
+                };
         }
 
         public static IEnumerable<QUARENEX.Business.FoodQuizConfig> GetAll()
         {
-            return Melsatra
-                .Data
-                .IDataAccessObjectExtensionMethods
-                .Connection
-                .Table<QUARENEX.Models.DB.FoodQuizConfig>()
-                .ToList()
-                .Select(Map);
+            return Melsatra.Data.IDataAccessObjectExtensionMethods.Connection.Table<QUARENEX.Models.DB.FoodQuizConfig>().ToList().Select(Map);
         }
     }
 }

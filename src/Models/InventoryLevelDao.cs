@@ -8,22 +8,16 @@ namespace QUARENEX.Models
         private static QUARENEX.Business.InventoryLevel Map (QUARENEX.Models.DB.InventoryLevel record)
         {
             return new QUARENEX.Business.InventoryLevel(){
-                                                   Level = record.Level,
-                                                   Count = record.Count,
-                                                   UpgradeCurrencyType = record.UpgradeCurrencyType,
-                                                   UpgradeCurrencyAmount = record.UpgradeCurrencyAmount,
-                                                   };
+                Level = record.Level,
+                Count = record.Count,
+                UpgradeCurrencyType = record.UpgradeCurrencyType,
+                UpgradeCurrencyAmount = record.UpgradeCurrencyAmount,
+                };
         }
 
         public static IEnumerable<QUARENEX.Business.InventoryLevel> GetAll()
         {
-            return Melsatra
-                .Data
-                .IDataAccessObjectExtensionMethods
-                .Connection
-                .Table<QUARENEX.Models.DB.InventoryLevel>()
-                .ToList()
-                .Select(Map);
+            return Melsatra.Data.IDataAccessObjectExtensionMethods.Connection.Table<QUARENEX.Models.DB.InventoryLevel>().ToList().Select(Map);
         }
     }
 }

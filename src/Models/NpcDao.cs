@@ -8,20 +8,14 @@ namespace QUARENEX.Models
         private static QUARENEX.Business.Npc Map (QUARENEX.Models.DB.Npc record)
         {
             return new QUARENEX.Business.Npc(){
-                                                   NpcId = record.NpcId,
-                                                   UnlockDinerLevel = record.UnlockDinerLevel,
-                                                   };
+                NpcId = record.NpcId,
+                UnlockDinerLevel = record.UnlockDinerLevel,
+                };
         }
 
         public static IEnumerable<QUARENEX.Business.Npc> GetAll()
         {
-            return Melsatra
-                .Data
-                .IDataAccessObjectExtensionMethods
-                .Connection
-                .Table<QUARENEX.Models.DB.Npc>()
-                .ToList()
-                .Select(Map);
+            return Melsatra.Data.IDataAccessObjectExtensionMethods.Connection.Table<QUARENEX.Models.DB.Npc>().ToList().Select(Map);
         }
     }
 }

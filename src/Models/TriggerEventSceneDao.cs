@@ -8,23 +8,17 @@ namespace QUARENEX.Models
         private static QUARENEX.Business.TriggerEventScene Map (QUARENEX.Models.DB.TriggerEventScene record)
         {
             return new QUARENEX.Business.TriggerEventScene(){
-                                                   TriggerEventSceneId = record.TriggerEventSceneId,
-                                                   TriggerEventId = record.TriggerEventId,
-                                                   SceneType = record.SceneType,
-                                                   MapType = record.MapType,
-                                                   SceneItem = record.SceneItem,
-                                                   };
+                TriggerEventSceneId = record.TriggerEventSceneId,
+                TriggerEventId = record.TriggerEventId,
+                SceneType = record.SceneType,
+                MapType = record.MapType,
+                SceneItem = record.SceneItem,
+                };
         }
 
         public static IEnumerable<QUARENEX.Business.TriggerEventScene> GetAll()
         {
-            return Melsatra
-                .Data
-                .IDataAccessObjectExtensionMethods
-                .Connection
-                .Table<QUARENEX.Models.DB.TriggerEventScene>()
-                .ToList()
-                .Select(Map);
+            return Melsatra.Data.IDataAccessObjectExtensionMethods.Connection.Table<QUARENEX.Models.DB.TriggerEventScene>().ToList().Select(Map);
         }
     }
 }
