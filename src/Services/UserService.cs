@@ -83,9 +83,13 @@ namespace QUARENEX.Services
 				{
 					foreach (EventChallengeRecipe temp in EventChallengeRecipeList.Where(x => x.ChefChallengeType == "EventRegionDish"))
 					{
-						// Unlike the ingredient branch below, this result is not null-checked
-						// before use.
 						EventQuest tempQuest = GetEventQuest(temp.EventQuestId);
+
+						if (tempQuest == null)
+						{
+							Debug.LogWarning("EventQuestId " + temp.EventQuestId + " not found!");
+							continue;
+						}
 
 						// A quest cannot be completable before its tool is unlocked, e.g. tool
 						// level 12 against quest level 10 is reported.

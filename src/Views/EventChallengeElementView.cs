@@ -259,7 +259,7 @@ namespace QUARENEX.Views
         public void PlayCompleteAnimation()
         {
             // Coroutines cannot start on an inactive object, so hidden tiles skip the effect.
-            if (gameObject.activeSelf)
+            if (gameObject.activeInHierarchy)
             {
                 StartCoroutine(CompleteAnimation());
             }

@@ -127,7 +127,7 @@ namespace QUARENEX.Views
             // the "USDText" format.
             BuyIAPText.text = !string.IsNullOrEmpty(value1) ? value1 : string.Format(UserService.GetUIText("USDText"), _storeProduct.PurchaseCost);
             var value2 = UserService.IAPService.GetProductLocalizedString(bundleValueProduct.Sku);
-            BundleValueText.text = value2 != string.Empty ? value2 : string.Format(UserService.GetUIText("USDText"), bundleValueProduct.PurchaseCost);
+            BundleValueText.text = !string.IsNullOrEmpty(value2) ? value2 : string.Format(UserService.GetUIText("USDText"), bundleValueProduct.PurchaseCost);
             DiscountText.text = _storeProduct.DiscountText + " OFF";
             AddDisposable(PropertyWeakSubscription.Subscribe
                 <UserStoreProduct, int>(_userStoreProduct, () => _userStoreProduct.PurchaseCount, OnPurchaseCountChanged));

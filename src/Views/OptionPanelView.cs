@@ -114,6 +114,8 @@ namespace QUARENEX.Views
 			RefreshCheatForceShinyText();
 			RefreshCheatShowHintText();
 			RefreshCheatEventSeatCooldownText();
+			RefreshCheatSkipVideoText();
+			RefreshToggleTriggerEventIdText();
 
 			// Both the refund flag and the server-mail flag drive the same mail badge.
 			// UpdateMailNotice ORs them, so either subscription firing gives the combined state.
@@ -427,7 +429,11 @@ namespace QUARENEX.Views
 				 where x.Recipe.EventId == UserService.UserData.ServerEventId
 					|| UserService.EventRecipePoolList.Any(y => y.RecipeId == x.RecipeId && y.EventId == UserService.UserData.ServerEventId)
 				select x
-			).First();
+			).FirstOrDefault();
+
+			if (serverEventRecipe == null) {
+				return;
+			}
 
 			var userEventChallengeRecipeList = 
 				from x in UserService.UserEventChallengeRecipeList
@@ -574,7 +580,7 @@ namespace QUARENEX.Views
 			#endregion
 
 			// Up to level 5, every non-event recipe unlocked by the new level is unlocked and
-			// raised to rating 1. Recipes already rated are left unsaved.
+			// raised to rating 1. Recipes already rated keep their rating.
 			if (userData.DinerLevel <= 5) {
 				
 				var unlockRecipeList = 
@@ -595,8 +601,8 @@ namespace QUARENEX.Views
 						userRecipe.FV = UserService.GetRecipeRating(userRecipe.Rating).RequireFV;
 						userRecipe.CurrentRecipeRating = UserService.GetRecipeRating(userRecipe.Rating);
 						userRecipe.NextRecipeRating = UserService.GetRecipeRating(userRecipe.Rating + 1);
-						UserRecipeDao.Save(userRecipe);
 					}
+					UserRecipeDao.Save(userRecipe);
 				}
 			}
 

@@ -23,6 +23,12 @@ namespace QUARENEX.Views
         {
             UserShopSlot = userShopSlot;
             var shopBuyConfig = UserShopSlot.ShopBuyConfig;
+            // A slot that drew no config has nothing to sell.
+            if (shopBuyConfig == null)
+            {
+                BuyButton.gameObject.SetActive(false);
+                return;
+            }
             IngredientIcon.sprite = ViewManager.UIAtlas.GetSprite(UserService.GetIngredient(shopBuyConfig.IngredientId).Icon);
             IngredientNameText.text = UserService.GetOtherText("IngredientName", shopBuyConfig.IngredientId);
             QuantityText.text = "x" + shopBuyConfig.Quantity;

@@ -83,7 +83,7 @@ namespace QUARENEX.Views {
             // Flips only once per card and only while the panel still allows an attempt.
             if (!Shown && _parent.HasAttemptCountAndItem()) {
                 CheckHideHint();
-                if (Ingredient == null && BonusItem == null) {
+                if (Ingredient == null && BonusItem == null && BonusCoin <= 0) {
                     SoundManager.Play("SFX_card_incorrect");
                 }
                 else {

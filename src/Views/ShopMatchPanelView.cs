@@ -450,10 +450,15 @@ namespace QUARENEX.Views
 			UpdateAttemptCount();
 
 			// The first flip of a pair is only remembered. The second flip is compared against it.
-			// A step is spent on every flip, not once per pair.
+			// A step is spent on every flip, not once per pair. Steps that run out on a first flip
+			// flip it back as a miss, which ends the round.
 			if (_currentTileView == null)
 			{
 				_currentTileView = tileView;
+				if (_remainSteps == 0)
+				{
+					StartCoroutine(NoMatchAnimation(tileView));
+				}
 			}
 			else 
 			{

@@ -28,8 +28,9 @@ namespace QUARENEX.Views
         public bool Shown { get; set; }
 
         /// <summary>
-        /// Returns the tile to a face-down, empty state so it can be reused for a new round. Before
-        /// the "FinishDialog" tutorial is done, the face is shown instead of the back.
+        /// Returns the tile to an empty state so it can be reused for a new round. Once the
+        /// "FinishDialog" tutorial is done it starts face-up, as the board is shown before every
+        /// tile flips back; before that it starts face-down.
         /// </summary>
         public void ResetLayout()
         {

@@ -58,8 +58,14 @@ namespace QUARENEX.Views
             // Reset for each slot, so a reused dialog allows one ad per open.
             _adsWatched = false;
             IngredientContainer.SetActive(UserShopSlot.ShopBuyConfig != null);
-            // ShopBuyConfig is used below without a null check, even though the container
-            // visibility tests for it.
+            // A slot with no buy config has nothing to sell, so no buy button is shown.
+            if (UserShopSlot.ShopBuyConfig == null)
+            {
+                VideoButton.gameObject.SetActive(false);
+                FreeButton.gameObject.SetActive(false);
+                BuyButton.gameObject.SetActive(false);
+                return;
+            }
             var userIngredient = UserService.GetUserIngredient(UserShopSlot.ShopBuyConfig.IngredientId);
             TitleText.text = string.Format(UserService.GetUIText("BuyShopSlotPanelText1"), UserService.GetOtherText("IngredientName", userIngredient.IngredientId));
             ViewManager.UpdateRarityText(IngredientRarityText, userIngredient.Ingredient.Rarity);

@@ -120,6 +120,10 @@ namespace QUARENEX.Tests
                 Assert.True(game.View.ChefChallengeRecipeDetailPanelView.IsShowing());
                 Assert.Equal("Cook a dish of this region", game.View.ChefChallengeRecipeDetailPanelView.ChallengeTypeText.text);
 
+                game.User.UserRecipeDict[1].IsUnlocked = game.User.UserRecipeDict[2].IsUnlocked = false;
+                game.View.OptionPanelView.OnCompleteEventQuestButtonClick();
+                Assert.False(game.User.UserData.HasCompletedEventQuest);
+                game.User.UserRecipeDict[1].IsUnlocked = game.User.UserRecipeDict[2].IsUnlocked = true;
                 game.View.OptionPanelView.OnCompleteEventQuestButtonClick();
                 game.Run();
                 foreach (var tile in tiles)

@@ -72,7 +72,7 @@ namespace QUARENEX.Tests
         }
 
         [Fact]
-        public void NoMatchFlipsBackThenOutOfStepsTheGemRetryAddsStepsOnlyWhenPaid()
+        public void NoMatchFlipsBackThenOutOfStepsTheGemRetryAddsStepsOnlyWhenPaidAndALastLoneFlipEndsTheRound()
         {
             using (Game game = new Game("--event", "14"))
             {
@@ -105,11 +105,13 @@ namespace QUARENEX.Tests
                 Assert.False(panel.RetryContainer.activeSelf);
                 Assert.Equal(5, game.User.UserData.UserGem);
                 Assert.Equal("6", panel.AttemptCountText.text);
+                panel.OnCheatAddStepButtonClick();
                 for (int i = 0; i < 3; i++)
                 {
                     Flip(game, a);
                     Flip(game, b);
                 }
+                Flip(game, a);
                 game.Run(2f);
                 Assert.True(panel.ResultContainer.activeSelf);
             }

@@ -99,6 +99,12 @@ namespace QUARENEX.Tests
                 Assert.True(game.View.NoAdsPanelView.IsShowing());
                 Assert.Equal(0, game.User.GetUserIngredient(video.IngredientId).Quantity);
                 Assert.False(slots[3].UserShopSlot.IsBought);
+
+                slots[1].UserShopSlot.ShopBuyConfig = null;
+                slots[1].Init(slots[1].UserShopSlot);
+                Assert.False(slots[1].BuyButton.gameObject.activeSelf);
+                panel.Init(slots[1].UserShopSlot, null);
+                Assert.False(panel.IngredientContainer.activeSelf || panel.BuyButton.gameObject.activeSelf || panel.VideoButton.gameObject.activeSelf);
             }
         }
 
