@@ -6,7 +6,7 @@ using Xunit;
 namespace QUARENEX.Tests
 {
     /// <summary>
-    /// J6 decoration tiles, J7 event challenges.
+    /// Decoration tiles and event challenges.
     /// </summary>
     public class EventDecorationTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace QUARENEX.Tests
 {
     /// <summary>
-    /// J22 match gacha.
+    /// The match gacha.
     /// </summary>
     public class MatchGachaTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace QUARENEX.Tests
 {
     /// <summary>
-    /// J17 option menu, J18 option cheats.
+    /// The option menu and its cheats.
     /// </summary>
     public class OptionTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace QUARENEX.Tests
 {
     /// <summary>
-    /// J3 create player, J4 daily bonus, J5 earn panel, J12 info, J13 more games, J14 no ads, J16 NPC intro.
+    /// Create player, daily bonus, earn panel, info, more games, no ads and NPC intro.
     /// </summary>
     public class PanelTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace QUARENEX.Tests
 {
     /// <summary>
-    /// J23 pattern gacha.
+    /// The pattern gacha.
     /// </summary>
     public class PatternGachaTests
     {

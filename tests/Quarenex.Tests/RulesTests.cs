@@ -7,7 +7,7 @@ using Xunit;
 namespace QUARENEX.Tests
 {
     /// <summary>
-    /// The shared rules of UserService (issue 4): currency, rewards, customization spots,
+    /// The shared rules of UserService: currency, rewards, customization spots,
     /// tutorials and texts.
     /// </summary>
     public class RulesTests

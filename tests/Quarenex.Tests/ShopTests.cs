@@ -6,7 +6,7 @@ using Xunit;
 namespace QUARENEX.Tests
 {
     /// <summary>
-    /// J9 ingredient storage, J10 storage full, J20 shop, J21 shop slot.
+    /// Ingredient storage, storage full, the shop and its slots.
     /// </summary>
     public class ShopTests
     {

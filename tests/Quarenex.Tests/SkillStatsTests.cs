@@ -10,7 +10,7 @@ using Db = QUARENEX.Models.DB;
 namespace QUARENEX.Tests
 {
     /// <summary>
-    /// J24 player skills, J25 stats, J27 data checks, J28 ViewManager's helpers.
+    /// Player skills, stats, data checks and ViewManager's helpers.
     /// </summary>
     public class SkillStatsTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace QUARENEX.Tests
 {
     /// <summary>
-    /// J1 start, J2 back key, J11 loading texts, J29 data access.
+    /// Start, back key, loading texts and data access.
     /// </summary>
     public class StartTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace QUARENEX.Tests
 {
     /// <summary>
-    /// J8 event pack, J15 not enough gems, J19 pass packs, J26 store products.
+    /// Event pack, not enough gems, pass packs and store products.
     /// </summary>
     public class StoreTests
     {
