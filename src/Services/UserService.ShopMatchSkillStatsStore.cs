@@ -93,8 +93,8 @@ namespace QUARENEX.Services
                         {
                             // Take returns the first matches in list order, not a random pick, and
                             // may return fewer than asked for if too few ingredients qualify.
-                            List<Ingredient> randomIngredientList =IngredientList.Where(x=>x.Rarity == 1 && x.UnlockDinerLevel <= UserData.DinerLevel && x.IngredientType != targetIngredientType && x.EventId == 0).Take(oneStarCount - 1).ToList();
-                            foreach (Ingredient ingredient in randomIngredientList)
+                            List<Ingredient> otherOneStarIngredientList =IngredientList.Where(x=>x.Rarity == 1 && x.UnlockDinerLevel <= UserData.DinerLevel && x.IngredientType != targetIngredientType && x.EventId == 0).Take(oneStarCount - 1).ToList();
+                            foreach (Ingredient ingredient in otherOneStarIngredientList)
                             {
                                 selectIngredientList.Add(ingredient);
                             }
@@ -508,18 +508,18 @@ namespace QUARENEX.Services
                 if(!value.Contains("firstopen"))
                     continue;
 
-                UserFirstOpen userLoginRewardHistory = GetUserFirstOpen(value);
-                if (userLoginRewardHistory == null)
+                UserFirstOpen userFirstOpen = GetUserFirstOpen(value);
+                if (userFirstOpen == null)
                 {
-                    userLoginRewardHistory = new UserFirstOpen
+                    userFirstOpen = new UserFirstOpen
                     {
                         StatsType = value,
                         Opened = false,
                     };
                 
-                    UserFirstOpenDao.Create(userLoginRewardHistory);
+                    UserFirstOpenDao.Create(userFirstOpen);
                 
-                    UserFirstOpenDict.Add(value, userLoginRewardHistory);    
+                    UserFirstOpenDict.Add(value, userFirstOpen);    
                 }
             }
         }
@@ -774,8 +774,8 @@ namespace QUARENEX.Services
             
             List<StoreProduct> result = new List<StoreProduct>();
             bool addLast = false;
-            var allCoinStoreProducts = StoreProductList.Where(x=>x.StoreType == "Store").ToList();
-            foreach (StoreProduct storeProduct in allCoinStoreProducts)
+            var currencyPackList = StoreProductList.Where(x=>x.StoreType == "Store").ToList();
+            foreach (StoreProduct storeProduct in currencyPackList)
             {
                 // First() throws if a product's reward group is empty.
                 Reward reward = GetRewardList(storeProduct.RewardGroup).First();
@@ -786,7 +786,7 @@ namespace QUARENEX.Services
                         result.Add(storeProduct);
                         addLast = true;
                     }
-                    else if (storeProduct == allCoinStoreProducts.Last())
+                    else if (storeProduct == currencyPackList.Last())
                     {
                         result.Add(storeProduct);
                     }

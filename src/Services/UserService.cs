@@ -12,11 +12,11 @@ namespace QUARENEX.Services
 		{
 			foreach (int festivalType in ServerEventList.Select(x => x.FestivalType).Distinct())
 			{
-				// Despite the name, OrderBy plus FirstOrDefault picks the quest with the lowest
+				// OrderBy plus FirstOrDefault picks the quest with the lowest
 				// UnlockDinerLevel for this festival type, so only the earliest quest is checked
 				// per festival.
-				EventChallengeRecipe maxQuest = EventChallengeRecipeList.Where(x => x.ChefChallengeType == "EventDish" && x.ToolType == string.Empty && (GetEventQuest(x.EventQuestId).FestivalType == festivalType)).OrderBy(x => GetEventQuest(x.EventQuestId).UnlockDinerLevel).FirstOrDefault();
-				if (maxQuest == null)
+				EventChallengeRecipe earliestQuest = EventChallengeRecipeList.Where(x => x.ChefChallengeType == "EventDish" && x.ToolType == string.Empty && (GetEventQuest(x.EventQuestId).FestivalType == festivalType)).OrderBy(x => GetEventQuest(x.EventQuestId).UnlockDinerLevel).FirstOrDefault();
+				if (earliestQuest == null)
 				{
 					continue;
 				}
@@ -24,9 +24,9 @@ namespace QUARENEX.Services
 				{
 					// Each event sharing the festival type must have at least one recipe unlocked
 					// at or below the quest's level; !(a > b) is a <= b.
-					if (!RecipeDict.Values.Any(x => (x.EventId == tempEvent.EventId) && !(x.UnlockDinerLevel > GetEventQuest(maxQuest.EventQuestId).UnlockDinerLevel)))
+					if (!RecipeDict.Values.Any(x => (x.EventId == tempEvent.EventId) && !(x.UnlockDinerLevel > GetEventQuest(earliestQuest.EventQuestId).UnlockDinerLevel)))
 					{
-						Debug.LogWarning("EventQuestId " + maxQuest.EventQuestId + " Slot " + maxQuest.Slot + " no EventDish found at level " + GetEventQuest(maxQuest.EventQuestId).UnlockDinerLevel + " for event " + tempEvent.EventId);
+						Debug.LogWarning("EventQuestId " + earliestQuest.EventQuestId + " Slot " + earliestQuest.Slot + " no EventDish found at level " + GetEventQuest(earliestQuest.EventQuestId).UnlockDinerLevel + " for event " + tempEvent.EventId);
 					}
 				}
 			}
@@ -37,16 +37,16 @@ namespace QUARENEX.Services
 			{
 				foreach (int festivalType in ServerEventList.Select(x => x.FestivalType).Distinct())
 				{
-					EventChallengeRecipe maxQuest = EventChallengeRecipeList.Where(x => x.ChefChallengeType == "EventDish" && x.ToolType == toolType && (GetEventQuest(x.EventQuestId).FestivalType == festivalType)).OrderBy(x => GetEventQuest(x.EventQuestId).UnlockDinerLevel).FirstOrDefault();
-					if (maxQuest == null)
+					EventChallengeRecipe earliestQuest = EventChallengeRecipeList.Where(x => x.ChefChallengeType == "EventDish" && x.ToolType == toolType && (GetEventQuest(x.EventQuestId).FestivalType == festivalType)).OrderBy(x => GetEventQuest(x.EventQuestId).UnlockDinerLevel).FirstOrDefault();
+					if (earliestQuest == null)
 					{
 						continue;
 					}
 					foreach (ServerEvent tempEvent in ServerEventList.Where(x => x.FestivalType == festivalType))
 					{
-						if (!RecipeDict.Values.Any(x => (x.EventId == tempEvent.EventId) && !(x.UnlockDinerLevel > GetEventQuest(maxQuest.EventQuestId).UnlockDinerLevel)))
+						if (!RecipeDict.Values.Any(x => (x.EventId == tempEvent.EventId) && !(x.UnlockDinerLevel > GetEventQuest(earliestQuest.EventQuestId).UnlockDinerLevel)))
 						{
-							Debug.LogWarning("EventQuestId " + maxQuest.EventQuestId + " Slot " + maxQuest.Slot + " ToolType " + toolType + " no EventDish found at level " + GetEventQuest(maxQuest.EventQuestId).UnlockDinerLevel + " for event " + tempEvent.EventId);
+							Debug.LogWarning("EventQuestId " + earliestQuest.EventQuestId + " Slot " + earliestQuest.Slot + " ToolType " + toolType + " no EventDish found at level " + GetEventQuest(earliestQuest.EventQuestId).UnlockDinerLevel + " for event " + tempEvent.EventId);
 						}
 					}
 				}
@@ -56,8 +56,8 @@ namespace QUARENEX.Services
 			{
 				foreach (int festivalType in ServerEventList.Select(x => x.FestivalType).Distinct())
 				{
-					EventChallengeRecipe maxQuest = EventChallengeRecipeList.Where(x => x.ChefChallengeType == "EventPoolDish" && x.ToolType == toolType && (GetEventQuest(x.EventQuestId).FestivalType == festivalType)).OrderBy(x => GetEventQuest(x.EventQuestId).UnlockDinerLevel).FirstOrDefault();
-					if (maxQuest == null)
+					EventChallengeRecipe earliestQuest = EventChallengeRecipeList.Where(x => x.ChefChallengeType == "EventPoolDish" && x.ToolType == toolType && (GetEventQuest(x.EventQuestId).FestivalType == festivalType)).OrderBy(x => GetEventQuest(x.EventQuestId).UnlockDinerLevel).FirstOrDefault();
+					if (earliestQuest == null)
 					{
 						continue;
 					}
@@ -66,9 +66,9 @@ namespace QUARENEX.Services
 						// Pool entries count only when their recipe uses the same tool as the
 						// quest; GetRecipe is dereferenced directly, so a pool entry naming an
 						// unknown recipe throws here.
-						if (!EventRecipePoolList.Any(x => (x.EventId == tempEvent.EventId && GetRecipe(x.RecipeId).ToolType == toolType) && !(x.UnlockDinerLevel > GetEventQuest(maxQuest.EventQuestId).UnlockDinerLevel)))
+						if (!EventRecipePoolList.Any(x => (x.EventId == tempEvent.EventId && GetRecipe(x.RecipeId).ToolType == toolType) && !(x.UnlockDinerLevel > GetEventQuest(earliestQuest.EventQuestId).UnlockDinerLevel)))
 						{
-							Debug.LogWarning("EventQuestId " + maxQuest.EventQuestId + " Slot " + maxQuest.Slot + " ToolType " + toolType + " no EventPoolDish found at level " + GetEventQuest(maxQuest.EventQuestId).UnlockDinerLevel + " for event " + tempEvent.EventId);
+							Debug.LogWarning("EventQuestId " + earliestQuest.EventQuestId + " Slot " + earliestQuest.Slot + " ToolType " + toolType + " no EventPoolDish found at level " + GetEventQuest(earliestQuest.EventQuestId).UnlockDinerLevel + " for event " + tempEvent.EventId);
 						}
 					}
 				}

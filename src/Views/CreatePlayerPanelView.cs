@@ -192,8 +192,8 @@ namespace QUARENEX.Views
 				return;
 			}
 
-			var trimedPlayerName = PlayerNameText.text.Trim();
-			if (trimedPlayerName.Length == 0)
+			var trimmedPlayerName = PlayerNameText.text.Trim();
+			if (trimmedPlayerName.Length == 0)
 			{
 				ConfirmNameButton.gameObject.SetActive(false);
 				return;

@@ -69,14 +69,14 @@ namespace QUARENEX.Views
 			return view;
 		}
 
-		private void OnDailyBonusCooldownTimeChanged(object temp)
+		private void OnDailyBonusCooldownTimeChanged(object initOpenPanel)
 		{
 			DailyBonusRemainTimeText.text = string.Format(UserService.GetUIText("DailyBonusPanelText1"), Converters.UnitTimerText(_userData.DailyBonusCooldownTime, true, 2));
 
 			if (UserService.UserData.DailyBonusCooldownTime == 0 && IsShowing())
 			{
 				// Stored for ResetRewardAndEarnAnimation, which runs later as a coroutine.
-				_initOpenPanel = (bool)temp;
+				_initOpenPanel = (bool)initOpenPanel;
 				if (ViewManager.RewardDetailPanelView.gameObject.activeSelf) ViewManager.RewardDetailPanelView.Close();
 
 				var	rewardDay = UserService.UserData.DailyBonusLastCollectDay + 1;

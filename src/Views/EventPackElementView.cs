@@ -122,12 +122,12 @@ namespace QUARENEX.Views
         {
             StoreProductNameText.text = UserService.GetOtherText("StoreProductName", _storeProduct.StoreProductId);
             var bundleValueProduct = UserService.GetStoreProductBySku(_storeProduct.BundleValueSku);
-            var value1 = UserService.IAPService.GetProductLocalizedString(_storeProduct.Sku);
+            var localizedPrice = UserService.IAPService.GetProductLocalizedString(_storeProduct.Sku);
             // When the store returns no localized price, it falls back to the configured cost in
             // the "USDText" format.
-            BuyIAPText.text = !string.IsNullOrEmpty(value1) ? value1 : string.Format(UserService.GetUIText("USDText"), _storeProduct.PurchaseCost);
-            var value2 = UserService.IAPService.GetProductLocalizedString(bundleValueProduct.Sku);
-            BundleValueText.text = !string.IsNullOrEmpty(value2) ? value2 : string.Format(UserService.GetUIText("USDText"), bundleValueProduct.PurchaseCost);
+            BuyIAPText.text = !string.IsNullOrEmpty(localizedPrice) ? localizedPrice : string.Format(UserService.GetUIText("USDText"), _storeProduct.PurchaseCost);
+            var bundleValueLocalizedPrice = UserService.IAPService.GetProductLocalizedString(bundleValueProduct.Sku);
+            BundleValueText.text = !string.IsNullOrEmpty(bundleValueLocalizedPrice) ? bundleValueLocalizedPrice : string.Format(UserService.GetUIText("USDText"), bundleValueProduct.PurchaseCost);
             DiscountText.text = _storeProduct.DiscountText + " OFF";
             AddDisposable(PropertyWeakSubscription.Subscribe
                 <UserStoreProduct, int>(_userStoreProduct, () => _userStoreProduct.PurchaseCount, OnPurchaseCountChanged));

@@ -37,13 +37,13 @@ namespace QUARENEX.Views
                     .OrderByDescending(x => UserService.GetStoreProduct(x.StoreProductId).PurchaseCost)
                     .Select(x => CreateElementView(x)).ToList();
                 // Screens narrower than a 0.56 aspect shrink the background. For example, aspect
-                // 0.50 gives (0.06 / 0.06) × 65 = 65 at the top and 50 at the bottom.
+                // 0.50 gives (0.06 / 0.06) × 65 = 65 at the bottom and 50 at the top.
                 if (Camera.main.aspect < 0.56f)
                 {
-                    float topHeight = (0.56f - Camera.main.aspect) / 0.06f * 65f;
-                    float bottomHeight = (0.56f - Camera.main.aspect) / 0.06f * 50f;
-                    BackgroundRect.offsetMin = new Vector2(BackgroundRect.offsetMin.x, BackgroundRect.offsetMin.y + topHeight);
-                    BackgroundRect.offsetMax = new Vector2(BackgroundRect.offsetMax.x, BackgroundRect.offsetMax.y - bottomHeight);
+                    float bottomHeight = (0.56f - Camera.main.aspect) / 0.06f * 65f;
+                    float topHeight = (0.56f - Camera.main.aspect) / 0.06f * 50f;
+                    BackgroundRect.offsetMin = new Vector2(BackgroundRect.offsetMin.x, BackgroundRect.offsetMin.y + bottomHeight);
+                    BackgroundRect.offsetMax = new Vector2(BackgroundRect.offsetMax.x, BackgroundRect.offsetMax.y - topHeight);
                 }
             }
             else
@@ -63,10 +63,10 @@ namespace QUARENEX.Views
         public EventPackElementView CreateElementView(EventPackConfig eventPackConfig)
         {
             var instantiatedGameObject = Instantiate(ElementPrefab, ElementGrid.transform);
-            var _starterPackElement = instantiatedGameObject
+            var elementView = instantiatedGameObject
                 .GetComponent<EventPackElementView>();
-            _starterPackElement.Init(eventPackConfig);
-            return _starterPackElement;
+            elementView.Init(eventPackConfig);
+            return elementView;
         }
 
         public void OnEventPackRemainTimeChanged()

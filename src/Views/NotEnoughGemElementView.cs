@@ -29,10 +29,10 @@ namespace QUARENEX.Views
             GemAmountText.text = Converters.ShortenNumberText(_reward.RewardAmount);
 
             BuyIAPText.gameObject.SetActive(true);
-            string product = UserService.IAPService.GetProductLocalizedString(_storeProduct.Sku);
+            string localizedPrice = UserService.IAPService.GetProductLocalizedString(_storeProduct.Sku);
             // An empty localized store price means the store has no data, so it falls back to
             // formatting PurchaseCost with the "USDText" template.
-            BuyIAPText.text = product != string.Empty ? product : string.Format(UserService.GetUIText("USDText"), _storeProduct.PurchaseCost);
+            BuyIAPText.text = localizedPrice != string.Empty ? localizedPrice : string.Format(UserService.GetUIText("USDText"), _storeProduct.PurchaseCost);
         }
 
         public void OnBuyButtonClick()

@@ -153,8 +153,8 @@ namespace QUARENEX.Views
 
 			// Scrolls the button list back to the top on every open. This takes the first
 			// VerticalLayoutGroup found among the children.
-			var layoutGroup = GetComponentInChildren<VerticalLayoutGroup>().GetComponent<RectTransform>();
-			layoutGroup.anchoredPosition = new Vector2(layoutGroup.anchoredPosition.x, 0f);
+			var contentRect = GetComponentInChildren<VerticalLayoutGroup>().GetComponent<RectTransform>();
+			contentRect.anchoredPosition = new Vector2(contentRect.anchoredPosition.x, 0f);
 
 			UpdateGooglePlayButton();
 

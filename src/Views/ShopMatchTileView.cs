@@ -60,9 +60,9 @@ namespace QUARENEX.Views
         /// Assumes a non-null info. When it has no Ingredient, it is treated as currency, and the
         /// icon name is built from the lowercased CurrencyType, e.g. "Gold" gives "icon_gold".
         /// </summary>
-        public void UpdateItemInfo(GachaItemInfo gahcaItemInfo)
+        public void UpdateItemInfo(GachaItemInfo gachaItemInfo)
         {
-            GachaItemInfo = gahcaItemInfo;
+            GachaItemInfo = gachaItemInfo;
             ItemIcon.gameObject.SetActive(true);
             if (GachaItemInfo.Ingredient != null)
             {
