@@ -12,10 +12,9 @@ namespace QUARENEX.Business
 		/// </summary>
 		public static void RaisePropertyChanged(this INotifyPropertyChanged obj, string propertyName, PropertyChangedEventHandler propertyChanged)
 		{
-			var x = new PropertyChangedEventArgs(propertyName);
 			PropertyChangedEventHandler h = propertyChanged;
 			if (h != null)
-				h(obj, x);
+				h(obj, new PropertyChangedEventArgs(propertyName));
 		}
 	}
 }

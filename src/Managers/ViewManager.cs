@@ -1026,7 +1026,7 @@ namespace QUARENEX.Managers
             // {6} is the platform newline. The DO NOT DELETE lines mark the block of diagnostics
             // in the mail.
             string body = string.Format("--------DO NOT DELETE!--------{6} UTC Time:{0}{6} Game:{1}{6} Version:{2}{6} Reference ID:{3}{6}{4}  OS:{5}{6} Code:{7}{6}--------DO NOT DELETE!--------{6}",
-                DateTime.UtcNow.ToUniversalTime(),
+                DateTime.UtcNow,
                 ApplicationDetails.CurrentDetails.SkinName,
                 ApplicationDetails.CurrentDetails.ApplicationVersion,
                 SystemInfo.deviceUniqueIdentifier,

@@ -500,7 +500,7 @@ namespace QUARENEX.Services
             
             // Every public static field of StatsType whose value contains "firstopen" gets a row
             // with Opened false; existing rows are kept.
-            FieldInfo[] fields = typeof(StatsType).GetFields((BindingFlags) BindingFlags.Static | BindingFlags.Public);
+            FieldInfo[] fields = typeof(StatsType).GetFields(BindingFlags.Static | BindingFlags.Public);
             for(int index = 0; index < fields.Length; ++index)
             {            
                 // Static fields ignore the target passed to GetValue.

@@ -45,9 +45,7 @@ namespace QUARENEX.Views
 
 		public void OnBuyButtonClick() {
 
-			var iapService = SC.Resolve<IAPService>();
-
-			iapService.Purchase(_storeProduct.Sku);
+			SC.Resolve<IAPService>().Purchase(_storeProduct.Sku);
 		}
 	}
 }

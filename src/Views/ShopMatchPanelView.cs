@@ -215,8 +215,7 @@ namespace QUARENEX.Views
 			// use 1 energy
 			UserService.UseShopGachaEnergy(_userShopGacha);
 
-			var ingredientBuff = UserService.GetUserBuff(2);
-			_doubleIngredientBuff = ingredientBuff.RemainTime > 0;
+			_doubleIngredientBuff = UserService.GetUserBuff(2).RemainTime > 0;
 
 			_doubleShopGachaBonus = UserService.HasDoubleShopGachaBonus();
 
