@@ -222,7 +222,7 @@ namespace QUARENEX.Services
             {
                 case 0:
                     result = UserData.CurrentDinerLevel.NormalGachaEnergy;
-                    userPlayerSkill = GetUserPlayerSkill(16);
+                    userPlayerSkill = GetUserPlayerSkill(PlayerSkillId.NormalGachaBonusEnergy);
                     // Skill 16 adds flat extra energy; the float Amount is truncated toward zero.
                     result += userPlayerSkill != null && userPlayerSkill.CurrentPlayerSkillLevel != null ? (int)userPlayerSkill.CurrentPlayerSkillLevel.Amount : 0;
                     result += (int)GetCustomizationBonus("BonusEnergy");
@@ -253,22 +253,22 @@ namespace QUARENEX.Services
             switch (toolType)
             {
                 case "Pan":
-                    userPlayerSkill = GetUserPlayerSkill(4);
+                    userPlayerSkill = GetUserPlayerSkill(PlayerSkillId.PanReduceTime);
                     break;
                 case "Pot":
-                    userPlayerSkill = GetUserPlayerSkill(5);
+                    userPlayerSkill = GetUserPlayerSkill(PlayerSkillId.PotReduceTime);
                     break;
                 case "Oven":
-                    userPlayerSkill = GetUserPlayerSkill(6);
+                    userPlayerSkill = GetUserPlayerSkill(PlayerSkillId.OvenReduceTime);
                     break;
                 case "Fryer":
-                    userPlayerSkill = GetUserPlayerSkill(7);
+                    userPlayerSkill = GetUserPlayerSkill(PlayerSkillId.FryerReduceTime);
                     break;
                 case "Fridge":
-                    userPlayerSkill = GetUserPlayerSkill(8);
+                    userPlayerSkill = GetUserPlayerSkill(PlayerSkillId.FridgeReduceTime);
                     break;
                 case "Grill":
-                    userPlayerSkill = GetUserPlayerSkill(9);
+                    userPlayerSkill = GetUserPlayerSkill(PlayerSkillId.GrillReduceTime);
                     break;
             }
 
@@ -286,22 +286,22 @@ namespace QUARENEX.Services
             switch (toolType)
             {
                 case "Pan":
-                    userPlayerSkill = GetUserPlayerSkill(10);
+                    userPlayerSkill = GetUserPlayerSkill(PlayerSkillId.PanFVBuff);
                     break;
                 case "Pot":
-                    userPlayerSkill = GetUserPlayerSkill(11);
+                    userPlayerSkill = GetUserPlayerSkill(PlayerSkillId.PotFVBuff);
                     break;
                 case "Oven":
-                    userPlayerSkill = GetUserPlayerSkill(12);
+                    userPlayerSkill = GetUserPlayerSkill(PlayerSkillId.OvenFVBuff);
                     break;
                 case "Fryer":
-                    userPlayerSkill = GetUserPlayerSkill(13);
+                    userPlayerSkill = GetUserPlayerSkill(PlayerSkillId.FryerFVBuff);
                     break;
                 case "Fridge":
-                    userPlayerSkill = GetUserPlayerSkill(14);
+                    userPlayerSkill = GetUserPlayerSkill(PlayerSkillId.FridgeFVBuff);
                     break;
                 case "Grill":
-                    userPlayerSkill = GetUserPlayerSkill(15);
+                    userPlayerSkill = GetUserPlayerSkill(PlayerSkillId.GrillFVBuff);
                     break;
             }
 
@@ -314,7 +314,7 @@ namespace QUARENEX.Services
         /// </summary>
         public float GetPlayerSkillEventFVBuff()
         {
-            UserPlayerSkill userPlayerSkill = GetUserPlayerSkill(17);
+            UserPlayerSkill userPlayerSkill = GetUserPlayerSkill(PlayerSkillId.EventFVBuff);
             return userPlayerSkill == null || userPlayerSkill.CurrentPlayerSkillLevel == null ? 0 : userPlayerSkill.CurrentPlayerSkillLevel.Amount;
         }
         
@@ -354,17 +354,17 @@ namespace QUARENEX.Services
             switch (toolType)
             {
                 case "Pan":
-                    return GetUserPlayerSkill(4);
+                    return GetUserPlayerSkill(PlayerSkillId.PanReduceTime);
                 case "Pot":
-                    return GetUserPlayerSkill(5);
+                    return GetUserPlayerSkill(PlayerSkillId.PotReduceTime);
                 case "Oven":
-                    return GetUserPlayerSkill(6);
+                    return GetUserPlayerSkill(PlayerSkillId.OvenReduceTime);
                 case "Grill":
-                    return GetUserPlayerSkill(9);
+                    return GetUserPlayerSkill(PlayerSkillId.GrillReduceTime);
                 case "Fryer":
-                    return GetUserPlayerSkill(7);
+                    return GetUserPlayerSkill(PlayerSkillId.FryerReduceTime);
                 case "Fridge":
-                    return GetUserPlayerSkill(8);
+                    return GetUserPlayerSkill(PlayerSkillId.FridgeReduceTime);
                 default:
                     return null;
             }
@@ -435,13 +435,13 @@ namespace QUARENEX.Services
             
             switch (userPlayerSkill.PlayerSkillId)
             {
-                case 1:
+                case PlayerSkillId.BonusShopGachaStep:
                     BonusShopGachaStep = userPlayerSkill.CurrentPlayerSkillLevel != null ? (int)userPlayerSkill.CurrentPlayerSkillLevel.Amount : 0;
                     break;
-                case 3:
+                case PlayerSkillId.ShopBuyRefreshTimeBuff:
                     RefreshTimeBuff = userPlayerSkill.CurrentPlayerSkillLevel != null ? userPlayerSkill.CurrentPlayerSkillLevel.Amount : 0;
                     break;
-                case 16:
+                case PlayerSkillId.NormalGachaBonusEnergy:
                     // Skill 16 changes max energy, so every gacha's cached value is recomputed.
                     foreach (UserShopGacha userShopGacha in UserShopGachaList)
                     {

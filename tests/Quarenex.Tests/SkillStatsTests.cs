@@ -22,16 +22,16 @@ namespace QUARENEX.Tests
                 var user = game.User;
                 Assert.Equal(user.PlayerSkillDict.Count, UserPlayerSkillDao.GetAll().Count(x => x.Level == 0));
                 user.UserData.UserCoin = 1500;
-                foreach (int id in new[] { 1, 3, 16 })
+                foreach (int id in new[] { PlayerSkillId.BonusShopGachaStep, PlayerSkillId.ShopBuyRefreshTimeBuff, PlayerSkillId.NormalGachaBonusEnergy })
                 {
                     user.UpgradePlayerSkill(user.GetUserPlayerSkill(id));
                 }
                 Assert.Equal(0, user.UserData.UserCoin);
-                Assert.False(user.CanUpgradePlayerSkill(user.GetUserPlayerSkill(4)));
-                var refresh = user.GetUserPlayerSkill(3);
+                Assert.False(user.CanUpgradePlayerSkill(user.GetUserPlayerSkill(PlayerSkillId.PanReduceTime)));
+                var refresh = user.GetUserPlayerSkill(PlayerSkillId.ShopBuyRefreshTimeBuff);
                 Assert.Equal("Shop refresh time -10%", game.View.GetPlayerSkillDescription(refresh));
                 Assert.Equal("Shop refresh time -20%", game.View.GetPlayerSkillDescription(refresh, true));
-                Assert.Equal("Pan gacha time -10%", game.View.GetPlayerSkillDescription(user.GetUserPlayerSkill(4)));
+                Assert.Equal("Pan gacha time -10%", game.View.GetPlayerSkillDescription(user.GetUserPlayerSkill(PlayerSkillId.PanReduceTime)));
 
                 game.Root.OnApplicationQuit();
                 game.Restart();
@@ -51,21 +51,21 @@ namespace QUARENEX.Tests
                 var user = game.User;
                 user.UserData.UserGem = 1000;
                 user.UserData.UserCoin = 10000;
-                var skill = user.GetUserPlayerSkill(1);
+                var skill = user.GetUserPlayerSkill(PlayerSkillId.BonusShopGachaStep);
                 while (user.CanUpgradePlayerSkill(skill))
                 {
                     user.UpgradePlayerSkill(skill);
                 }
                 Assert.Equal((3, 1000 - 30), (skill.Level, user.UserData.UserGem));
 
-                var oven = user.GetUserPlayerSkill(6);
+                var oven = user.GetUserPlayerSkill(PlayerSkillId.OvenReduceTime);
                 Assert.True(oven.IsNew && !user.HasNewPlayerSkill());
                 user.ReadUserPlayerSkill(oven);
                 Assert.True(oven.IsNew);
                 user.DinerLevelUp();
                 Assert.True(user.HasNewPlayerSkill());
                 user.ReadUserPlayerSkill(oven);
-                Assert.False(UserPlayerSkillDao.GetAll().Single(x => x.PlayerSkillId == 6).IsNew);
+                Assert.False(UserPlayerSkillDao.GetAll().Single(x => x.PlayerSkillId == PlayerSkillId.OvenReduceTime).IsNew);
             }
         }
 
@@ -107,10 +107,10 @@ namespace QUARENEX.Tests
             {
                 Assert.Contains("Event Pack Checking currently disabled.", Debug.Logs);
                 Assert.DoesNotContain(Debug.Logs, x => x.StartsWith("Warning"));
-                Melsatra.Data.IDataAccessObjectExtensionMethods.Connection.Insert(new Db.EventTagPool { EventTagPoolId = 9, TagId = 205, UnlockDinerLevel = 1 });
+                Melsatra.Data.IDataAccessObjectExtensionMethods.Connection.Insert(new Db.EventTagPool { EventTagPoolId = 9, TagId = TagId.DairyEgg, UnlockDinerLevel = 1 });
                 game.User.CommitUnitOfWork();
                 game.Restart("--debug");
-                string tag = game.User.GetOtherText("TagName", 205);
+                string tag = game.User.GetOtherText("TagName", TagId.DairyEgg);
                 Assert.Equal(new[] { "Warning: EventQuestId 1 Slot 4 " + tag + " EventIngredientDish no recipe found", "Warning: EventQuestId 2 Slot 4 " + tag + " EventIngredientDish  no recipe found" },
                     Debug.Logs.Where(x => x.StartsWith("Warning")));
             }
