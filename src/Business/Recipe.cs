@@ -8,9 +8,6 @@ namespace QUARENEX.Business
 		{
 		}
 
-		/// <summary>
-		/// EventId 0 means the recipe does not belong to any event.
-		/// </summary>
 		public int RecipeId { get; set;}
 		public string Icon { get; set;}
 		public int IngredientGroup { get; set;}
@@ -23,6 +20,9 @@ namespace QUARENEX.Business
 		/// Step at which finishing the recipe costs gems.
 		/// </summary>
 		public int RequireGemStep { get; set;}
+		/// <summary>
+		/// EventId 0 means the recipe does not belong to any event.
+		/// </summary>
 		public int EventId { get; set;}
 	}
 }

@@ -30,8 +30,8 @@ namespace QUARENEX.Views
             ViewManager.ShowAnimatedBackground("Yellow", 6);
             RefreshLanguage();
             StartCoroutine(PopAnimation());
-            // ResetBubble right after starting the coroutine is repeated harmlessly at the
-            // coroutine's start, and hides everything for this frame.
+            // The coroutine's own ResetBubble has already run; repeating it here is harmless, and
+            // hides everything for this frame.
             ResetBubble();
         }
 

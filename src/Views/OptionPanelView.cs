@@ -216,8 +216,8 @@ namespace QUARENEX.Views
 			ViewManager.GameOverlayView.ShowFastBlackOutOverlay(() => {
 				Close();
 
-				// Show comes before Init here. This is the reverse of the store and ingredient
-				// paths, so keep the existing order when editing.
+				// Show comes before Init here. This is the reverse of the store path, so keep the
+				// existing order when editing.
 				ViewManager.RecipeIndexPanelView.Show(true);
 				ViewManager.RecipeIndexPanelView.Init();
 
@@ -557,8 +557,8 @@ namespace QUARENEX.Views
 
 		public void OnForceNextDinerLevelButtonClick() {
 
-			// The null check stops the level-up at max level. OnNextDinerLevelButtonClick relies
-			// on this method's same guard.
+			// The null check stops the level-up at max level. OnNextDinerLevelButtonClick makes
+			// the same check itself.
 			if (UserService.UserData.NextDinerLevel == null) {
 				return;
 			}
