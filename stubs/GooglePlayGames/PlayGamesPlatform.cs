@@ -7,13 +7,13 @@ namespace GooglePlayGames
     {
         public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
 
-        public LocalUser localUser { get; } = new LocalUser();
+        public PlayGamesLocalUser localUser { get; } = new PlayGamesLocalUser();
 
         public void Authenticate(Action<bool> callback, bool silent) => callback(false);
+    }
 
-        public class LocalUser
-        {
-            public bool authenticated => false;
-        }
+    public class PlayGamesLocalUser
+    {
+        public bool authenticated => false;
     }
 }
